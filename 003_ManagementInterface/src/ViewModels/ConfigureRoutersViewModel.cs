@@ -1,0 +1,96 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Reactive;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
+using CoordinatorService.Grpc;
+using DynamicData;
+using Google.Protobuf.WellKnownTypes;
+using ReactiveUI;
+using ReactiveUI.Fody.Helpers;
+using Splat;
+
+namespace ManagementInterface.ViewModels;
+
+public class ConfigureRoutersViewModel : ReactiveObject, IConfigureRoutersViewModel
+{
+    private readonly RouterService.RouterServiceClient _routerServiceClient;
+    private readonly ReceiverService.ReceiverServiceClient _receiverServiceClient;
+    private bool _configurationHasErrored;
+    private ulong _erroredReceivedIeeeAddressField;
+
+    public ConfigureRoutersViewModel(IScreen hostScreen, ReceiverService.ReceiverServiceClient receiverServiceClient,
+        RouterService.RouterServiceClient routerServiceClient)
+    {
+        Activator = new ViewModelActivator();
+        Receivers = new ObservableCollection<ReceiverInfo>();
+        HostScreen = hostScreen;
+        _receiverServiceClient = receiverServiceClient;
+        _routerServiceClient = routerServiceClient;
+        ReloadDevicesCommand = ReactiveCommand.CreateFromTask(DoReloadDevices);
+        ConfigureRouterCommand = ReactiveCommand.CreateFromTask<ReceiverInfo>(DoConfigureRouter);
+        // This is true while either command runs. A reload made from inside a configure counts
+        // under ConfigureRouterCommand, not ReloadDevicesCommand.
+        this.WhenAnyObservable(x => x.ReloadDevicesCommand.IsExecuting, x => x.ConfigureRouterCommand.IsExecuting, (a, b) => a|b)
+            .ToPropertyEx(this, x => x.AnyCommandExecuting);
+        this.WhenActivated(d =>
+        {
+            // The list reloads on every activation, and the subscription is disposed when the
+            // screen deactivates.
+            d.Add(ReloadDevicesCommand.Execute().Subscribe());
+        });
+    }
+
+    public ViewModelActivator Activator { get; }
+
+    public bool AnyCommandExecuting { [ObservableAsProperty] get; }
+
+    [Reactive]
+    public bool ConfigurationHasErrored
+    {
+        get => _configurationHasErrored;
+        set => this.RaiseAndSetIfChanged(ref _configurationHasErrored, value);
+    }
+
+    public ReactiveCommand<ReceiverInfo, Unit> ConfigureRouterCommand { get; }
+
+    [Reactive]
+    public ulong ErroredReceivedIeeeAddress
+    {
+        get => _erroredReceivedIeeeAddressField;
+        set => this.RaiseAndSetIfChanged(ref _erroredReceivedIeeeAddressField, value);
+    }
+
+    public IScreen HostScreen { get; }
+
+    public ObservableCollection<ReceiverInfo> Receivers { get; }
+
+    public ReactiveCommand<Unit, Unit> ReloadDevicesCommand { get; }
+
+    public string UrlPathSegment => "Config Coordinator";
+
+    private async Task DoConfigureRouter(ReceiverInfo receiver)
+    {
+        var response = await _routerServiceClient.ConfigureRouterAsync(new ConfigureRouterRequest()
+        {
+            IeeeAddress = receiver.IeeeAddress,
+        });
+        ConfigurationHasErrored = !response.Success;
+        // This records the address even when the call succeeded, so it names the failing device
+        // only while ConfigurationHasErrored is true.
+        ErroredReceivedIeeeAddress = receiver.IeeeAddress;
+        // ConfigureAwait(true) resumes on the captured context, so the reload's changes to the
+        // bound Receivers collection stay on the UI thread.
+        await DoReloadDevices().ConfigureAwait(true);
+    }
+
+    private async Task DoReloadDevices()
+    {
+        // Each reload replaces the whole list with the coordinator's current set.
+        var configurationResult = await _receiverServiceClient.GetAttachedReceiversAsync(new Empty());
+        // The list is cleared only after the call returns, so a failed request leaves the previous
+        // entries in place.
+        Receivers.Clear();
+        Receivers.AddRange(configurationResult.Receivers);
+    }
+}

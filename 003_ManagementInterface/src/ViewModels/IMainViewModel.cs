@@ -1,0 +1,15 @@
+using ReactiveUI;
+using System.Reactive;
+
+namespace ManagementInterface.ViewModels
+{
+	/// <summary>
+	/// The IScreen that routable view models navigate within.
+	/// </summary>
+	public interface IMainViewModel : IScreen
+	{
+		ReactiveCommand<Unit, Unit> GoBack { get; }
+
+		public string ApplicationIdentifier { get; }
+	}
+}
