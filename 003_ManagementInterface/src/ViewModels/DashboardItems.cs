@@ -3,8 +3,9 @@ namespace ManagementInterface.ViewModels
 	public enum DashboardItems
 	{
 		/// <summary>
-		/// Starts at 1, so the default value zero names no item.
+		/// No item selected; the default value.
 		/// </summary>
+		None = 0,
 		SensorNetwork = 1,
 		Drafting,
 		AlertExport,

@@ -4,6 +4,7 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
+using ManagementInterface.Models;
 using ManagementInterface.Services;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
@@ -276,6 +277,17 @@ namespace ManagementInterface.ViewModels
         }
         public IScreen HostScreen { get; }
         #endregion
+
+        public DashboardViewModel(IScreen screen, ServiceMonitoring serviceMonitoring, ModuleServiceDetector moduleServiceDetector)
+        {
+            HostScreen = screen;
+            _serviceMonitoring = serviceMonitoring;
+            ListModuleStates = serviceMonitoring.ListModuleStates;
+            ModuleServiceDetector = moduleServiceDetector;
+            Activator = new ViewModelActivator();
+            DashboardMenuItemClickedCommand = ReactiveCommand.Create<DashboardItems>(HandleDashboardMenuItemClicked);
+            this.WhenActivated(Initialize);
+        }
 
 
         /// <summary>

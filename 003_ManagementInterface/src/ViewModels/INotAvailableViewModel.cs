@@ -1,0 +1,8 @@
+using ReactiveUI;
+
+namespace ManagementInterface.ViewModels
+{
+	public interface INotAvailableViewModel : IRoutableViewModel
+	{
+	}
+}
