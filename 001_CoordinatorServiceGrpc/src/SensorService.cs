@@ -422,6 +422,260 @@ public sealed class JoinSessionInfo : pb::IMessage<JoinSessionInfo>, pb::IBuffer
   }
 
 /// <summary>
+/// Outcome of one device's join: its addresses, the join status and when it joined.
+/// </summary>
+public sealed class JoinResult : pb::IMessage<JoinResult>, pb::IBufferMessage
+{
+    private static readonly pb::MessageParser<JoinResult> _parser = new pb::MessageParser<JoinResult>(() => new JoinResult());
+    private pb::UnknownFieldSet _unknownFields;
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public static pb::MessageParser<JoinResult> Parser { get { return _parser; } }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public static pbr::MessageDescriptor Descriptor {
+      get { return global::CoordinatorService.Grpc.SensorServiceReflection.Descriptor.MessageTypes[2]; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    pbr::MessageDescriptor pb::IMessage.Descriptor {
+      get { return Descriptor; }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public JoinResult() {
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public JoinResult(JoinResult other) : this() {
+      ieeeAddress_ = other.ieeeAddress_;
+      networkAddress_ = other.networkAddress_;
+      status_ = other.status_;
+      joinDateTime_ = other.joinDateTime_ != null ? other.joinDateTime_.Clone() : null;
+      _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public JoinResult Clone() {
+      return new JoinResult(this);
+    }
+
+    /// <summary>Field number for the "ieee_address" field.</summary>
+    public const int IeeeAddressFieldNumber = 1;
+    private ulong ieeeAddress_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public ulong IeeeAddress {
+      get { return ieeeAddress_; }
+      set {
+        ieeeAddress_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "network_address" field.</summary>
+    public const int NetworkAddressFieldNumber = 2;
+    private uint networkAddress_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public uint NetworkAddress {
+      get { return networkAddress_; }
+      set {
+        networkAddress_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "status" field.</summary>
+    public const int StatusFieldNumber = 3;
+    private global::CoordinatorService.Grpc.JoinResult.Types.JoinStatus status_ = global::CoordinatorService.Grpc.JoinResult.Types.JoinStatus.Unknown;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public global::CoordinatorService.Grpc.JoinResult.Types.JoinStatus Status {
+      get { return status_; }
+      set {
+        status_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "join_date_time" field.</summary>
+    public const int JoinDateTimeFieldNumber = 4;
+    private global::Google.Protobuf.WellKnownTypes.Timestamp joinDateTime_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public global::Google.Protobuf.WellKnownTypes.Timestamp JoinDateTime {
+      get { return joinDateTime_; }
+      set {
+        joinDateTime_ = value;
+      }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public override bool Equals(object other) {
+      return Equals(other as JoinResult);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public bool Equals(JoinResult other) {
+      if (ReferenceEquals(other, null)) {
+        return false;
+      }
+      if (ReferenceEquals(other, this)) {
+        return true;
+      }
+      if (IeeeAddress != other.IeeeAddress) return false;
+      if (NetworkAddress != other.NetworkAddress) return false;
+      if (Status != other.Status) return false;
+      if (!Equals(JoinDateTime, other.JoinDateTime)) return false;
+      return Equals(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public override int GetHashCode() {
+      int hash = 1;
+      if (IeeeAddress != 0UL) hash ^= IeeeAddress.GetHashCode();
+      if (NetworkAddress != 0) hash ^= NetworkAddress.GetHashCode();
+      if (Status != global::CoordinatorService.Grpc.JoinResult.Types.JoinStatus.Unknown) hash ^= Status.GetHashCode();
+      if (joinDateTime_ != null) hash ^= JoinDateTime.GetHashCode();
+      if (_unknownFields != null) {
+        hash ^= _unknownFields.GetHashCode();
+      }
+      return hash;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public override string ToString() {
+      return pb::JsonFormatter.ToDiagnosticString(this);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public void WriteTo(pb::CodedOutputStream output) {
+      output.WriteRawMessage(this);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+      if (IeeeAddress != 0UL) {
+        output.WriteRawTag(8);
+        output.WriteUInt64(IeeeAddress);
+      }
+      if (NetworkAddress != 0) {
+        output.WriteRawTag(16);
+        output.WriteUInt32(NetworkAddress);
+      }
+      if (Status != global::CoordinatorService.Grpc.JoinResult.Types.JoinStatus.Unknown) {
+        // Tag 24 is field 3 with the varint wire type: (3 << 3) | 0.
+        output.WriteRawTag(24);
+        output.WriteEnum((int) Status);
+      }
+      if (joinDateTime_ != null) {
+        // Tag 34 is field 4 as a length-delimited record: (4 << 3) | 2.
+        output.WriteRawTag(34);
+        output.WriteMessage(JoinDateTime);
+      }
+      if (_unknownFields != null) {
+        _unknownFields.WriteTo(ref output);
+      }
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public int CalculateSize() {
+      int size = 0;
+      if (IeeeAddress != 0UL) {
+        size += 1 + pb::CodedOutputStream.ComputeUInt64Size(IeeeAddress);
+      }
+      if (NetworkAddress != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeUInt32Size(NetworkAddress);
+      }
+      if (Status != global::CoordinatorService.Grpc.JoinResult.Types.JoinStatus.Unknown) {
+        size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Status);
+      }
+      if (joinDateTime_ != null) {
+        size += 1 + pb::CodedOutputStream.ComputeMessageSize(JoinDateTime);
+      }
+      if (_unknownFields != null) {
+        size += _unknownFields.CalculateSize();
+      }
+      return size;
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public void MergeFrom(JoinResult other) {
+      if (other == null) {
+        return;
+      }
+      if (other.IeeeAddress != 0UL) {
+        IeeeAddress = other.IeeeAddress;
+      }
+      if (other.NetworkAddress != 0) {
+        NetworkAddress = other.NetworkAddress;
+      }
+      if (other.Status != global::CoordinatorService.Grpc.JoinResult.Types.JoinStatus.Unknown) {
+        Status = other.Status;
+      }
+      if (other.joinDateTime_ != null) {
+        if (joinDateTime_ == null) {
+          JoinDateTime = new global::Google.Protobuf.WellKnownTypes.Timestamp();
+        }
+        JoinDateTime.MergeFrom(other.JoinDateTime);
+      }
+      _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public void MergeFrom(pb::CodedInputStream input) {
+      input.ReadRawMessage(this);
+    }
+
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+      uint tag;
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          default:
+            _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+            break;
+          case 8: {
+            IeeeAddress = input.ReadUInt64();
+            break;
+          }
+          case 16: {
+            NetworkAddress = input.ReadUInt32();
+            break;
+          }
+          case 24: {
+            Status = (global::CoordinatorService.Grpc.JoinResult.Types.JoinStatus) input.ReadEnum();
+            break;
+          }
+          case 34: {
+            if (joinDateTime_ == null) {
+              JoinDateTime = new global::Google.Protobuf.WellKnownTypes.Timestamp();
+            }
+            input.ReadMessage(JoinDateTime);
+            break;
+          }
+        }
+      }
+    }
+
+    #region Nested types
+    /// <summary>Container for nested types declared in the JoinResult message type.</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public static class Types {
+      /// <summary>
+      /// The C# names follow the coordinator's join states; OriginalName keeps each number's name in
+      /// the embedded descriptor, which JSON text reads and writes.
+      /// </summary>
+      public enum JoinStatus {
+        [pbr::OriginalName("Success")] Unknown = 0,
+        [pbr::OriginalName("Failed")] Accept = 1,
+        [pbr::OriginalName("NetworkFull")] Queued = 2,
+        [pbr::OriginalName("OutdatedSoftware")] Alreadyjoined = 3,
+        [pbr::OriginalName("Pending")] Denyalreadyqueued = 4,
+        [pbr::OriginalName("Timeout")] Denyincompatiblefirmware = 5,
+        [pbr::OriginalName("HardwareDefect")] Hardwaredefect = 6,
+      }
+
+    }
+    #endregion
+
+  }
+
+/// <summary>
 /// Addresses, versions and defect flag of one device. Each field is left off the wire while it
 /// holds its default.
 /// </summary>
