@@ -1,0 +1,9 @@
+namespace ManagementInterface.ViewModels
+{
+    /// <summary>
+    /// Adds nothing to the shared base; exists as its own type.
+    /// </summary>
+    public class ProtrackG1ExportConfigurationViewModel : ProtrackLegacyBaseExportConfigurationViewModel
+    {
+    }
+}
