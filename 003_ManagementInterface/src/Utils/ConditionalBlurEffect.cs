@@ -20,7 +20,7 @@ public static class ConditionalBlurEffect
             new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender, EnabledChanged)
         );
 
-    public static void SetEnabled(UIElement element, ulong value)
+    public static void SetEnabled(UIElement element, bool value)
     {
         if (element == null)
             throw new ArgumentNullException(nameof(element));
@@ -28,12 +28,12 @@ public static class ConditionalBlurEffect
         element.SetValue(EnabledProperty, value);
     }
 
-    public static ulong GetEnabled(UIElement element)
+    public static bool GetEnabled(UIElement element)
     {
         if (element == null)
             throw new ArgumentNullException(nameof(element));
 
-        return (ulong)element.GetValue(EnabledProperty);
+        return (bool)element.GetValue(EnabledProperty);
     }
 
     static void EnabledChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

@@ -1,0 +1,27 @@
+using System;
+using System.Reactive.Disposables;
+using ManagementInterface.ViewModels;
+using ReactiveUI;
+
+namespace ManagementInterface.Views
+{
+    /// <summary>
+    /// Interaction logic for SensorsListMessageItemView.xaml
+    /// </summary>
+    public partial class SensorsListMessageItemView : ReactiveUserControl<SensorListMessageViewModel>
+    {
+        public SensorsListMessageItemView()
+        {
+            InitializeComponent();
+            // Bindings in the XAML use DataContext, so it follows ViewModel while the view is active.
+            this.WhenActivated(
+                disposables =>
+                {
+                    this
+                        .WhenAnyValue(x => x.ViewModel)
+                        .Subscribe(vm => DataContext = vm)
+                        .DisposeWith(disposables);
+                });
+        }
+    }
+}
