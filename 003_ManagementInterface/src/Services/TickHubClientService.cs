@@ -1,6 +1,7 @@
 using System;
 using System.Reactive;
 using System.Reactive.Linq;
+using System.Reactive.Subjects;
 using DraftingService.Shared.TickService.Models;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
@@ -16,6 +17,11 @@ namespace ManagementInterface.Services
     public class TickHubClientService
     {
         public IObservable<Tick> TickReceived { get; }
+
+        /// <summary>
+        /// True once started, false on close; replays the latest value.
+        /// </summary>
+        public IObservable<bool> Connected { get; }
 
         public ReactiveCommand<Unit, Unit> StartCommand { get; }
 
@@ -34,12 +40,16 @@ namespace ManagementInterface.Services
                 .WithUrl("http://localhost:12000/hubs/uptime")
                 .AddNewtonsoftJsonProtocol()
                 .Build();
+            var connectedSubject = new ReplaySubject<bool>(1);
+            Connected = connectedSubject.AsObservable();
+
             // After any close, including one caused by StopCommand, waits 0 to 4 whole seconds and
-            // restarts; a failed restart is not retried here.
+            // restarts; a failed restart is logged and retried by the 10 second check below.
             _connection.Closed += async (error) =>
             {
+                connectedSubject.OnNext(false);
                 await System.Threading.Tasks.Task.Delay(new Random().Next(0, 5) * 1000);
-                await _connection.StartAsync();
+                await StartCommand.Execute();
             };
 
             var tickReceivedSubject = new System.Reactive.Subjects.Subject<Tick>();
@@ -58,9 +68,18 @@ namespace ManagementInterface.Services
 
             StartCommand = ReactiveCommand.CreateFromTask(_connection.StartAsync);
             StopCommand = ReactiveCommand.CreateFromTask(_connection.StopAsync);
+            StartCommand.ThrownExceptions
+                .Subscribe(ex => { logger.LogError(ex, "Error during execution of StartCommand"); });
+            StartCommand.Subscribe(_ => connectedSubject.OnNext(true));
 
-            // Subscribing is what runs the command; without it the connection would never start.
-            StartCommand.Execute().Subscribe();
+            // Starts at once and every 10 seconds while disconnected.
+            (Observable
+                    .Merge(
+                        Observable.Return(Unit.Default),
+                        Observable.Interval(TimeSpan.FromSeconds(10)).Select(_ => Unit.Default))
+                    .ObserveOn(RxApp.MainThreadScheduler))
+                .Where(b => _connection.State == HubConnectionState.Disconnected)
+                .InvokeCommand(StartCommand);
         }
     }
 }

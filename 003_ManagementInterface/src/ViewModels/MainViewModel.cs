@@ -1,6 +1,5 @@
 using CoreService.Abstractions;
-using CowManager.Shared.Clients;
-using CowManager.Shared.Modules.Services;
+using BradaRio.Shared.Modules.Services;
 using ManagementInterface.Services;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -48,7 +47,7 @@ namespace ManagementInterface.ViewModels
 
         public ModuleServiceDetector ModuleServiceDetector { get; }
 
-        public MainViewModel(ILogger<MainViewModel> logger, IServiceProvider provider, IAuthenticationService authenticationService, ModuleServiceDetector moduleServiceDetector, CoreServiceUptimeHubClientService coreServiceUptimeHubClientService)
+        public MainViewModel(ILogger<MainViewModel> logger, IServiceProvider provider, IAuthenticationService authenticationService, ModuleServiceDetector moduleServiceDetector, TickHubClientService coreServiceUptimeHubClientService)
         {
             // Register is the starting selection; UserLoggedIn only moves to the dashboard while
             // this is still selected.
