@@ -7,6 +7,7 @@ using BradaRio.Shared.Grpc;
 using BradaRio.Shared.Modules;
 using DraftingService.Grpc;
 using ManagementInterface.Services;
+using ManagementInterface.Utils;
 using ManagementInterface.ViewModels;
 using ManagementInterface.Views;
 using Microsoft.Extensions.DependencyInjection;
@@ -49,6 +50,20 @@ namespace ManagementInterface
 
             services.AddSingleton<ModuleServiceDetector>();
             services.AddSingleton<CoordinatorServiceDetector>();
+            services.AddSingleton<ProxyLoggerProvider>();
+            services.AddSingleton<IAuthHubClientService, AuthHubClientService>();
+            services.AddSingleton<IAuthenticationService, AuthenticationService>();
+            services.AddSingleton<TickHubClientService>();
+
+            // JObject results need the Newtonsoft serializer.
+            var refitSettings = new Refit.RefitSettings(new Refit.NewtonsoftJsonContentSerializer());
+
+            services.AddHttpClient<IAuthApiClient>(c =>
+            {
+                c.BaseAddress = new Uri("http://localhost:12000/api");
+                c.Timeout = TimeSpan.FromSeconds(10);
+            })
+            .AddTypedClient(c => Refit.RestService.For<IAuthApiClient>(c, refitSettings));
 
             services.AddHttpClient<IDraftingApiClient>(c =>
             {
@@ -57,14 +72,14 @@ namespace ManagementInterface
                 // by HttpClient and surfaces as an exception to the caller.
                 c.Timeout = TimeSpan.FromSeconds(10);
             })
-            .AddTypedClient(c => Refit.RestService.For<IDraftingApiClient>(c));
+            .AddTypedClient(c => Refit.RestService.For<IDraftingApiClient>(c, refitSettings));
 
             services.AddHttpClient<IAlertExportApiClient>(c =>
             {
                 c.BaseAddress = new Uri("http://localhost:12002/api");
                 c.Timeout = TimeSpan.FromSeconds(10);
             })
-            .AddTypedClient(c => Refit.RestService.For<IAlertExportApiClient>(c));
+            .AddTypedClient(c => Refit.RestService.For<IAlertExportApiClient>(c, refitSettings));
 
             // The coordinator, receiver, router, sensor, uptime and segmented network clients all
             // share one address, so moving that service means changing each of these six lines
