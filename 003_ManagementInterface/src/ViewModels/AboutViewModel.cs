@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CoreService.Abstractions;
 using BradaRio.Shared.Modules.Services;
+using ManagementInterface.Services;
 using ManagementInterface.Utils;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;

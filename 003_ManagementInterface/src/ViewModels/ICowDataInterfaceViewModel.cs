@@ -1,5 +1,4 @@
 using DynamicData;
-using ManagementInterface.Services.Settings;
 using Microsoft.Extensions.Options;
 using ReactiveUI;
 using System.Reactive;

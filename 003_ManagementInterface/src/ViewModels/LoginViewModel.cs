@@ -1,4 +1,5 @@
 using CoreService.Abstractions;
+using ManagementInterface.Services;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System;

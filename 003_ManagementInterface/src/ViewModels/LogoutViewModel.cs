@@ -11,7 +11,7 @@ using Splat;
 
 namespace ManagementInterface.ViewModels
 {
-    public class LogoutViewModel : ReactiveObject, ILogoutViewModel
+    public class LogoutViewModel : ReactiveObject, ILogoutViewModel, IActivatableViewModel
     {
         private readonly IAuthenticationService _authenticationService;
 

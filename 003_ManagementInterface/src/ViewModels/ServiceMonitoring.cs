@@ -46,7 +46,7 @@ namespace ManagementInterface.ViewModels
         public string GUI_Label_Internet => Messages.Internet;
 
         public const string Label_CowServerStatus = "CowManager server status";
-        public string GUI_Label_CowServerStatus => Messages.CowManagerServerStatus;
+        public string GUI_Label_CowServerStatus => Messages.BradaRioServerStatus;
 
         public const string Label_CowServerUserAccess = "User access to server";
         public string GUI_Label_CowServerUserAccess => Messages.UserAccessToServer;

@@ -43,7 +43,7 @@ namespace ManagementInterface.ViewModels.DesignTime
         /// </summary>
         public IDashboardViewModel.StatusViewModel AppServiceStateLine3 { get; } = new()
         {
-            Name = Resources.Messages.AlertExport,
+            Name = Messages.AlertExport,
             Status = "Error"
         };
 

@@ -1,5 +1,4 @@
 using System.Reactive;
-using ManagementInterface.Services.DummyService;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 

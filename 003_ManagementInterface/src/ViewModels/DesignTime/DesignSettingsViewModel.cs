@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive;
-using CowManager.Shared.Api;
+using BradaRio.Shared.Api;
 using DynamicData;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
