@@ -35,10 +35,12 @@ namespace ModuleServices
             return Task.FromResult(response);
         }
 
+        /// <summary>
+        /// Empty for an unknown source or version.
+        /// </summary>
         public override Task<CowDataVersionFilterResponse> GetCowDataSourceVersionsFilters(CowDataVersionFilterRequest request, ServerCallContext context)
         {
-            var version = state.FindCowDataVersion(request.Source, request.Version)
-                ?? throw new RpcException(new Status(StatusCode.NotFound, $"Unknown source '{request.Source}' or version '{request.Version}'."));
+            var version = state.FindCowDataVersion(request.Source, request.Version) ?? new CowDataVersionData();
             return Task.FromResult(new CowDataVersionFilterResponse
             {
                 FileFilterHeader = version.FileFilterHeader,
