@@ -8,7 +8,7 @@ namespace ManagementInterface.ViewModels
 	/// </summary>
 	public interface IMainViewModel : IScreen
 	{
-		ReactiveCommand<Unit, Unit> GoBack { get; }
+		ReactiveCommand<Unit, IRoutableViewModel> GoBack { get; }
 
 		public string ApplicationIdentifier { get; }
 	}

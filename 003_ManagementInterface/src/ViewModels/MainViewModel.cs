@@ -25,7 +25,7 @@ namespace ManagementInterface.ViewModels
         public RoutingState Router { get; }
 
         public ViewModelActivator Activator { get; }
-        public ReactiveCommand<Unit, Unit> GoBack { get; }
+        public ReactiveCommand<Unit, IRoutableViewModel> GoBack { get; }
         public ReactiveCommand<MenuItems, Unit> MenuItemClickedCommand { get; }
         public ReactiveCommand<Unit, Unit> HelpClickedCommand { get; }
 

@@ -20,7 +20,7 @@ namespace ManagementInterface.ViewModels.DesignTime
         }
 
         public RoutingState Router { get; }
-        public ReactiveCommand<Unit, Unit> GoBack { get; }
+        public ReactiveCommand<Unit, IRoutableViewModel> GoBack { get; }
 
         public string? ApplicationIdentifier { get; }
     }
