@@ -14,6 +14,7 @@ namespace ManagementInterface.Hosting.AppServices.Internal
 		private readonly string _pipeName;
 		private readonly PipeOptions _pipeOptions;
 		private CancellationTokenSource? _serverCancellation;
+		private Task? _serverTask;
 
 		public event Action<string>? ReceiveString;
 
@@ -47,7 +48,7 @@ namespace ManagementInterface.Hosting.AppServices.Internal
 			_serverCancellation = new CancellationTokenSource();
 			var token = _serverCancellation.Token;
 
-			Task.Run(async () =>
+			_serverTask = Task.Run(async () =>
 			{
 				while (!token.IsCancellationRequested)
 				{
@@ -59,9 +60,17 @@ namespace ManagementInterface.Hosting.AppServices.Internal
 			}, token);
 		}
 
+		/// <summary>
+		/// Returns once the pipe is closed, so another server can take its name at once.
+		/// </summary>
 		public void StopServer()
 		{
 			_serverCancellation?.Cancel();
+			try
+			{
+				_serverTask?.Wait();
+			}
+			catch (AggregateException) { }
 		}
 	}
 }
