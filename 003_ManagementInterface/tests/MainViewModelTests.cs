@@ -1,0 +1,52 @@
+using System.Reactive.Linq;
+using System.Threading.Tasks;
+using ManagementInterface.Services;
+using ManagementInterface.Tests.Support;
+using ManagementInterface.ViewModels;
+using Microsoft.Extensions.DependencyInjection;
+using ReactiveUI;
+using Xunit;
+
+namespace ManagementInterface.Tests
+{
+    public class MainViewModelTests
+    {
+        /// <summary>
+        /// J4: entries of a module whose service is down and the dashboard before login do nothing,
+        /// the sensor-network header only toggles its submenu, an answering module's entry navigates
+        /// and is selected; Register follows the login and the uptime hub connection.
+        /// </summary>
+        [Fact]
+        public async Task MenuEntriesFollowModuleStateAndLogin()
+        {
+            await using var backEnd = await BackEnd.StartAsync(data => data["modules"]["drafting"] = false);
+            using var host = ProgramServices.Build();
+            var main = host.Services.GetRequiredService<MainViewModel>();
+            main.Activator.Activate();
+            var login = main.Router.GetCurrentViewModel();
+            await Eventually.True(() => main.ModuleServiceDetector.AlertExportEnabled && main.RegisterEnabled, "alert export and uptime hub answer");
+            Assert.True(main.RegisterVisible);
+
+            foreach (var item in new[] { MenuItems.DraftingExport, MenuItems.Dashboard, MenuItems.SensorNetwork })
+            {
+                await main.MenuItemClickedCommand.Execute(item);
+                Assert.Same(login, main.Router.GetCurrentViewModel());
+                Assert.Equal(MenuItems.Register, main.SelectedMenuItem);
+            }
+            Assert.False(main.SensorNetworkMenuIsOpen);
+
+            await main.MenuItemClickedCommand.Execute(MenuItems.AlertExport);
+            Assert.IsAssignableFrom<IAlertExportViewModel>(main.Router.GetCurrentViewModel());
+            Assert.Equal(MenuItems.AlertExport, main.SelectedMenuItem);
+
+            await host.Services.GetRequiredService<IAuthenticationService>().Login("farmer", "100200");
+            await Eventually.True(() => !main.RegisterVisible, "register hidden after login");
+            Assert.IsAssignableFrom<IAlertExportViewModel>(main.Router.GetCurrentViewModel());
+            await main.MenuItemClickedCommand.Execute(MenuItems.Dashboard);
+            Assert.IsAssignableFrom<IDashboardViewModel>(main.Router.GetCurrentViewModel());
+
+            await backEnd.DisposeAsync();
+            await Eventually.True(() => !main.RegisterEnabled, "register disabled once the uptime hub closes");
+        }
+    }
+}
