@@ -47,6 +47,8 @@ namespace ModuleServices
             var state = new ModuleState(dataFile);
             var builder = WebApplication.CreateBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Services.AddSingleton(state);
+            // Clients reconnect while the host stops; their new connections must not hold the stop for the default 30 s.
+            builder.Services.Configure<HostOptions>(options => options.ShutdownTimeout = TimeSpan.FromSeconds(1));
             builder.Services.AddGrpc();
             builder.Services.AddSignalR().AddNewtonsoftJsonProtocol();
             builder.WebHost.ConfigureKestrel(kestrel =>
