@@ -87,6 +87,12 @@ namespace ManagementInterface.ViewModels
           .CombineLatest(
             _coordinatorServiceDetector.Detected.ObserveOn(RxApp.MainThreadScheduler),
             (a, b) => a & b));
+      // A segment another installation holds is refused by the service; without a subscriber the
+      // refusal would go to ReactiveUI's default handler and end the program.
+      SetSegmentNumberCommand.ThrownExceptions.Subscribe(ex =>
+      {
+        logger.LogError(ex, "Error during execution of SetSegmentNumberCommand");
+      });
       // After a segment change or account reload, a reload follows so the list and current segment
       // reflect the server state.
       SetSegmentNumberCommand.InvokeCommand(ReloadCommand);
