@@ -114,15 +114,17 @@ namespace ManagementInterface.ViewModels
         ProxySettings = _proxySettingsService.CurrentProxySettings;
         ProxyChanged = false;
         
-        // Emits the current proxy settings once if they are already present, then again on every
-        // change event, so the form fills whether the settings arrive before or after activation.
+        // Emits on every change event and, once that handler is attached, the current proxy
+        // settings if they are already present, so the form fills whether the settings arrive
+        // before, during or after activation.
         d.Add(
-          Observable.Where(Observable.Return(_proxySettingsService.CurrentProxySettings), p => p != null).Merge(
-            Observable.Select(
+          Observable.Select(
               Observable.FromEventPattern(
                 handler => _proxySettingsService.OnCurrentProxySettingsChanged += handler,
                 handler => _proxySettingsService.OnCurrentProxySettingsChanged -= handler),
-              _ => _proxySettingsService.CurrentProxySettings)).ObserveOn(RxApp.MainThreadScheduler).Subscribe(
+              _ => _proxySettingsService.CurrentProxySettings).Merge(
+            Observable.Where(Observable.Defer(() => Observable.Return(_proxySettingsService.CurrentProxySettings)), p => p != null))
+            .ObserveOn(RxApp.MainThreadScheduler).Subscribe(
             _ => { ReloadProxySettings(); }));
         
         // Any edit to the segment selection or proxy fields is collapsed over 300 ms into one
