@@ -1,0 +1,61 @@
+using System.Linq;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
+using CoordinatorService.Grpc;
+using ManagementInterface.Tests.Support;
+using ManagementInterface.ViewModels;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace ManagementInterface.Tests
+{
+    public class ConfigureReceiversTests
+    {
+        /// <summary>
+        /// J9: the attached receivers are listed; a receiver no longer attached gives the error mark
+        /// with its address; configuring an attached one clears it and the list shows the coordinator.
+        /// </summary>
+        [Fact]
+        public async Task ConfiguringACoordinatorMarksFailureAndShowsSuccess()
+        {
+            await using var backEnd = await BackEnd.StartAsync();
+            using var host = ProgramServices.Build();
+            var vm = host.Services.GetRequiredService<IConfigureCoordinatorsViewModel>();
+            vm.Activator.Activate();
+            await Eventually.True(() => vm.Receivers.Count == 2, "receivers listed");
+            Assert.Equal(new[] { "COM3", "COM4" }, vm.Receivers.Select(r => r.ComPort));
+
+            await vm.ConfigureCoordinatorCommand.Execute(new ReceiverInfo { ComPort = "COM9", IeeeAddress = 42 });
+            Assert.True(vm.ConfigurationHasErrored);
+            Assert.Equal(42UL, vm.ErroredReceivedIeeeAddress);
+
+            await vm.ConfigureCoordinatorCommand.Execute(vm.Receivers[0]);
+            Assert.False(vm.ConfigurationHasErrored);
+            Assert.Equal(new[] { true, false }, vm.Receivers.Select(r => r.IsCoordinator));
+        }
+
+        /// <summary>
+        /// J10: a receiver becomes a router and the list shows it; the coordinator is refused as a
+        /// router, which gives the error mark with its address.
+        /// </summary>
+        [Fact]
+        public async Task ConfiguringARouterShowsSuccessAndMarksFailure()
+        {
+            await using var backEnd = await BackEnd.StartAsync(data => data["coordinator"]["receivers"][0]["isCoordinator"] = true);
+            using var host = ProgramServices.Build();
+            var vm = host.Services.GetRequiredService<IConfigureRoutersViewModel>();
+            vm.Activator.Activate();
+            await Eventually.True(() => vm.Receivers.Count == 2, "receivers listed");
+            var coordinator = vm.Receivers[0];
+
+            await vm.ConfigureRouterCommand.Execute(vm.Receivers[1]);
+            Assert.False(vm.ConfigurationHasErrored);
+            Assert.Equal(new[] { false, true }, vm.Receivers.Select(r => r.IsRouter));
+
+            await vm.ConfigureRouterCommand.Execute(coordinator);
+            Assert.True(vm.ConfigurationHasErrored);
+            Assert.Equal(coordinator.IeeeAddress, vm.ErroredReceivedIeeeAddress);
+            Assert.Equal(new[] { false, true }, vm.Receivers.Select(r => r.IsRouter));
+        }
+    }
+}
