@@ -1,23 +1,9 @@
-using System.Collections.Generic;
-using DraftingService.Shared.Export;
-using DraftingService.Shared.Models;
-using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
-
 namespace ManagementInterface.ViewModels
 {
     /// <summary>
     /// Editor of a Protrack G3 export.
     /// </summary>
-    public class ProtrackG3ExportConfigurationViewModel : ReactiveObject, IDraftingExportConfigurationViewModel
+    public class ProtrackG3ExportConfigurationViewModel : DraftingExportConfigurationViewModel
     {
-        [Reactive]
-        public ICollection<DraftingAreaDto> AvailableAreas { get; set; }
-
-        [Reactive]
-        public ICollection<DraftingTimeDto> AvailableTimes { get; set; }
-
-        [Reactive]
-        public IExportConfiguration Configuration { get; set; }
     }
 }
