@@ -4,6 +4,7 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using ManagementInterface.Tests.Support;
 using ManagementInterface.ViewModels;
+using ReactiveUI;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
@@ -35,8 +36,13 @@ namespace ManagementInterface.Tests
 
             async Task Stored(Action change)
             {
-                change();
-                Assert.True(vm.IsChanged);
+                // The store may end before change() returns, so IsChanged is watched while it runs.
+                var changed = false;
+                using (vm.WhenAnyValue(x => x.IsChanged).Where(c => c == true).Subscribe(_ => changed = true))
+                {
+                    change();
+                }
+                Assert.True(changed);
                 await Eventually.True(() => vm.IsChanged == false, "change stored");
                 Assert.True(vm.SettingsAreSaved);
             }

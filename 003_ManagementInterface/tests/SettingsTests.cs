@@ -79,8 +79,7 @@ namespace ManagementInterface.Tests
 
             vm.ProxySettingsHost = "gateway.farm";
             vm.ProxyIsActive = false;
-            await Eventually.True(() => vm.ProxyChanged, "proxy changed");
-            Assert.False(vm.IsEverythingSaved);
+            await Eventually.True(() => vm.ProxyChanged && vm.IsEverythingSaved == false, "proxy changed, unsaved");
             await vm.SetProxySettingsCommand.Execute();
             Assert.False(vm.ProxyChanged);
             Assert.True(vm.IsEverythingSaved);

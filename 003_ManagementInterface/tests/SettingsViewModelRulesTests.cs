@@ -22,8 +22,7 @@ namespace ManagementInterface.Tests
             foreach (var port in new[] { "proxy", "", "70000" })
             {
                 vm.ProxySettingsPortString = "3128";
-                await Eventually.True(() => vm.ProxyChanged && vm.ProxySaveButtonMessage == "", "valid port change");
-                Assert.False(vm.IsEverythingSaved);
+                await Eventually.True(() => vm.ProxyChanged && vm.ProxySaveButtonMessage == "" && vm.IsEverythingSaved == false, "valid port change, unsaved");
                 vm.ProxySettingsPortString = port;
                 await Eventually.True(() => vm.ProxySaveButtonMessage == invalid, $"port '{port}' refused");
                 Assert.False(vm.ProxyChanged);
