@@ -11,6 +11,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive;
+using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
@@ -206,7 +207,8 @@ namespace ManagementInterface.ViewModels
 
                 // Reads the stream on a pool thread so the UI thread never blocks. Whether the
                 // stream ends, throws or is cancelled, the finally block always calls
-                // StopJoiningSession, which resets the running flag.
+                // StopJoiningSession on the main thread (it may open the popup window), which
+                // resets the running flag.
                 Task.Run(async () =>
                 {
                     try
@@ -228,7 +230,7 @@ namespace ManagementInterface.ViewModels
                     }
                     finally
                     {
-                        StopJoiningSession();
+                        RxApp.MainThreadScheduler.Schedule(StopJoiningSession);
                     }
                 });
             }
