@@ -64,7 +64,6 @@ namespace ModuleServices
         {
             var drafting = state.Data.Drafting;
             var api = app.MapGroup("/api/drafting").RequireHost("*:12000");
-            api.MapGet("/test", () => Results.Ok());
             api.MapGet("/areas", () => drafting.Areas);
             api.MapGet("/times", () => drafting.Times);
             api.MapGet("/exports", () =>
