@@ -7,8 +7,8 @@ using Microsoft.AspNetCore.Builder;
 namespace ManagementInterface.Tests.Support
 {
     /// <summary>
-    /// The stand-in back end, hosted in the test process on its localhost ports with the tests'
-    /// own data file, which a test may change before the start.
+    /// The stand-in back end, hosted in the test process on its localhost ports with its own data
+    /// file (copied to the test output), which a test may change before the start.
     /// </summary>
     public sealed class BackEnd : IAsyncDisposable
     {
@@ -23,7 +23,7 @@ namespace ManagementInterface.Tests.Support
 
         public static async Task<BackEnd> StartAsync(Action<JsonNode> changeData = null)
         {
-            var data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "testdata.json")));
+            var data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
             changeData?.Invoke(data);
             var dataFile = Path.GetTempFileName();
             await File.WriteAllTextAsync(dataFile, data.ToJsonString());
