@@ -2,6 +2,7 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using CoordinatorService.Grpc;
+using Grpc.Core;
 using ManagementInterface.Tests.Support;
 using ManagementInterface.ViewModels;
 using Microsoft.Extensions.DependencyInjection;
@@ -13,11 +14,13 @@ namespace ManagementInterface.Tests
     {
         /// <summary>
         /// J9: the attached receivers are listed; a receiver no longer attached gives the error mark
-        /// with its address; configuring an attached one clears it and the list shows the coordinator.
+        /// with its address; configuring an attached one clears it and the list shows the coordinator;
+        /// with the service down, loading and configuring fail without ending the program.
         /// </summary>
         [Fact]
         public async Task ConfiguringACoordinatorMarksFailureAndShowsSuccess()
         {
+            using var unhandled = new Unhandled();
             await using var backEnd = await BackEnd.StartAsync();
             using var host = ProgramServices.Build();
             var vm = host.Services.GetRequiredService<IConfigureCoordinatorsViewModel>();
@@ -32,15 +35,24 @@ namespace ManagementInterface.Tests
             await vm.ConfigureCoordinatorCommand.Execute(vm.Receivers[0]);
             Assert.False(vm.ConfigurationHasErrored);
             Assert.Equal(new[] { true, false }, vm.Receivers.Select(r => r.IsCoordinator));
+
+            await backEnd.DisposeAsync();
+            vm.Activator.Deactivate();
+            vm.Activator.Activate();
+            await Assert.ThrowsAsync<RpcException>(async () => await vm.ReloadDevicesCommand.Execute());
+            await Assert.ThrowsAsync<RpcException>(async () => await vm.ConfigureCoordinatorCommand.Execute(vm.Receivers[0]));
+            Assert.Empty(unhandled.Exceptions);
         }
 
         /// <summary>
         /// J10: a receiver becomes a router and the list shows it; the coordinator is refused as a
-        /// router, which gives the error mark with its address.
+        /// router, which gives the error mark with its address; with the service down, loading and
+        /// configuring fail without ending the program.
         /// </summary>
         [Fact]
         public async Task ConfiguringARouterShowsSuccessAndMarksFailure()
         {
+            using var unhandled = new Unhandled();
             await using var backEnd = await BackEnd.StartAsync(data => data["coordinator"]["receivers"][0]["isCoordinator"] = true);
             using var host = ProgramServices.Build();
             var vm = host.Services.GetRequiredService<IConfigureRoutersViewModel>();
@@ -56,6 +68,13 @@ namespace ManagementInterface.Tests
             Assert.True(vm.ConfigurationHasErrored);
             Assert.Equal(coordinator.IeeeAddress, vm.ErroredReceivedIeeeAddress);
             Assert.Equal(new[] { false, true }, vm.Receivers.Select(r => r.IsRouter));
+
+            await backEnd.DisposeAsync();
+            vm.Activator.Deactivate();
+            vm.Activator.Activate();
+            await Assert.ThrowsAsync<RpcException>(async () => await vm.ReloadDevicesCommand.Execute());
+            await Assert.ThrowsAsync<RpcException>(async () => await vm.ConfigureRouterCommand.Execute(coordinator));
+            Assert.Empty(unhandled.Exceptions);
         }
     }
 }

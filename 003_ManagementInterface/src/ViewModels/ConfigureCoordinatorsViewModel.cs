@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using CoordinatorService.Grpc;
 using DynamicData;
 using Google.Protobuf.WellKnownTypes;
+using Microsoft.Extensions.Logging;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 
@@ -23,7 +24,8 @@ namespace ManagementInterface.ViewModels
 
         public ConfigureCoordinatorsViewModel(
             IScreen hostScreen, ReceiverService.ReceiverServiceClient receiverServiceClient,
-            CoordinatorService.Grpc.CoordinatorService.CoordinatorServiceClient coordinatorServiceClient)
+            CoordinatorService.Grpc.CoordinatorService.CoordinatorServiceClient coordinatorServiceClient,
+            ILogger<ConfigureCoordinatorsViewModel> logger)
         {
             Activator = new ViewModelActivator();
             Receivers = new ObservableCollection<ReceiverInfo>();
@@ -33,6 +35,12 @@ namespace ManagementInterface.ViewModels
 
             ReloadDevicesCommand = ReactiveCommand.CreateFromTask(DoReloadDevices);
             ConfigureCoordinatorCommand = ReactiveCommand.CreateFromTask<ReceiverInfo>(DoConfigureCoordinator);
+            // A call to an unreachable service is logged; without a subscriber it would go to
+            // ReactiveUI's default handler and end the program.
+            ReloadDevicesCommand.ThrownExceptions.Subscribe(
+                ex => logger.LogError(ex, $"Error during execution of {nameof(ReloadDevicesCommand)}"));
+            ConfigureCoordinatorCommand.ThrownExceptions.Subscribe(
+                ex => logger.LogError(ex, $"Error during execution of {nameof(ConfigureCoordinatorCommand)}"));
 
             // True while either command runs, so the view can disable both; the bitwise OR of the
             // two flags gives the same result as a logical OR.
@@ -41,8 +49,8 @@ namespace ManagementInterface.ViewModels
                     x => x.AnyCommandExecuting);
 
             // Loads the list each time the view activates; disposing the subscription on
-            // deactivation stops any pending result from being observed.
-            this.WhenActivated(d => { d.Add(ReloadDevicesCommand.Execute().Subscribe()); });
+            // deactivation stops any pending result from being observed. A failure is logged above.
+            this.WhenActivated(d => { d.Add(ReloadDevicesCommand.Execute().Subscribe(_ => { }, _ => { })); });
         }
 
         [Reactive]

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using CoordinatorService.Grpc;
 using DynamicData;
 using Google.Protobuf.WellKnownTypes;
+using Microsoft.Extensions.Logging;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Splat;
@@ -20,7 +21,7 @@ public class ConfigureRoutersViewModel : ReactiveObject, IConfigureRoutersViewMo
     private ulong _erroredReceivedIeeeAddressField;
 
     public ConfigureRoutersViewModel(IScreen hostScreen, ReceiverService.ReceiverServiceClient receiverServiceClient,
-        RouterService.RouterServiceClient routerServiceClient)
+        RouterService.RouterServiceClient routerServiceClient, ILogger<ConfigureRoutersViewModel> logger)
     {
         Activator = new ViewModelActivator();
         Receivers = new ObservableCollection<ReceiverInfo>();
@@ -29,6 +30,12 @@ public class ConfigureRoutersViewModel : ReactiveObject, IConfigureRoutersViewMo
         _routerServiceClient = routerServiceClient;
         ReloadDevicesCommand = ReactiveCommand.CreateFromTask(DoReloadDevices);
         ConfigureRouterCommand = ReactiveCommand.CreateFromTask<ReceiverInfo>(DoConfigureRouter);
+        // A call to an unreachable service is logged; without a subscriber it would go to
+        // ReactiveUI's default handler and end the program.
+        ReloadDevicesCommand.ThrownExceptions.Subscribe(
+            ex => logger.LogError(ex, $"Error during execution of {nameof(ReloadDevicesCommand)}"));
+        ConfigureRouterCommand.ThrownExceptions.Subscribe(
+            ex => logger.LogError(ex, $"Error during execution of {nameof(ConfigureRouterCommand)}"));
         // This is true while either command runs. A reload made from inside a configure counts
         // under ConfigureRouterCommand, not ReloadDevicesCommand.
         this.WhenAnyObservable(x => x.ReloadDevicesCommand.IsExecuting, x => x.ConfigureRouterCommand.IsExecuting, (a, b) => a|b)
@@ -36,8 +43,8 @@ public class ConfigureRoutersViewModel : ReactiveObject, IConfigureRoutersViewMo
         this.WhenActivated(d =>
         {
             // The list reloads on every activation, and the subscription is disposed when the
-            // screen deactivates.
-            d.Add(ReloadDevicesCommand.Execute().Subscribe());
+            // screen deactivates. A failure is logged above.
+            d.Add(ReloadDevicesCommand.Execute().Subscribe(_ => { }, _ => { }));
         });
     }
 
