@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net.Http;
 using System.Reactive.Linq;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
@@ -65,11 +66,13 @@ namespace ManagementInterface.Tests
 
         /// <summary>
         /// J13: the proxy settings come from the core service; an edit is unsaved until stored, then
-        /// a new view model reads it from the core service.
+        /// a new view model reads it from the core service; with the services down, storing and
+        /// reloading the account settings fail without ending the program.
         /// </summary>
         [Fact]
         public async Task ProxySettingsAreStoredAtTheCoreService()
         {
+            using var unhandled = new Unhandled();
             await using var backEnd = await BackEnd.StartAsync(data =>
                 data["core"]["proxy"] = JsonNode.Parse("""{ "host": "proxy.farm", "port": 3128, "isActive": true }"""));
             using var host = ProgramServices.Build();
@@ -87,6 +90,13 @@ namespace ManagementInterface.Tests
             using var restarted = ProgramServices.Build();
             var reread = await ActivatedSettings(restarted);
             Assert.Equal(("gateway.farm", "3128", false), (reread.ProxySettingsHost, reread.ProxySettingsPortString, reread.ProxyIsActive));
+
+            await backEnd.DisposeAsync();
+            vm.ProxySettingsHost = "proxy.farm";
+            await Eventually.True(() => vm.ProxyChanged, "proxy changed");
+            await Assert.ThrowsAsync<HttpRequestException>(async () => await vm.SetProxySettingsCommand.Execute());
+            await Assert.ThrowsAsync<RpcException>(async () => await vm.ReloadAccountSettingsCommand.Execute());
+            Assert.Empty(unhandled.Exceptions);
         }
     }
 }

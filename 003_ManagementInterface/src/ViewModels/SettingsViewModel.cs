@@ -101,12 +101,21 @@ namespace ManagementInterface.ViewModels
         execute: DoReloadAccountSettings,
         canExecute: _coordinatorServiceDetector.Detected.ObserveOn(RxApp.MainThreadScheduler));
 
+      ReloadAccountSettingsCommand.ThrownExceptions.Subscribe(ex =>
+      {
+        logger.LogError(ex, "Error during execution of ReloadAccountSettingsCommand");
+      });
+
       ReloadAccountSettingsCommand.InvokeCommand(ReloadCommand);
 
       IsEverythingSaved = false;
       IsSegmentNetworkChanged = false;
 
       SetProxySettingsCommand = ReactiveCommand.CreateFromTask(DoSetProxySettings, this.WhenAnyValue(x => x.ProxyChanged));
+      SetProxySettingsCommand.ThrownExceptions.Subscribe(ex =>
+      {
+        logger.LogError(ex, "Error during execution of SetProxySettingsCommand");
+      });
 
       this.WhenActivated(d =>
       {
@@ -243,15 +252,18 @@ namespace ManagementInterface.ViewModels
       // With an empty port nothing is written and ProxyChanged stays as it was.
       if (!string.IsNullOrEmpty(ProxySettingsPortString))
       {
-        // The settings object is changed in place before it is passed to the service.
-        ProxySettings!.IsActive = ProxyIsActive;
-        ProxySettings.Host = ProxySettingsHost;
-        ProxySettings.Port = ushort.Parse(ProxySettingsPortString);
+        // A new settings object is passed to the service, so the service's current settings stay
+        // as they were when the port does not parse or storing fails.
+        var proxySettings = new IProxySettingsService.ProxySettings();
+        proxySettings.IsActive = ProxyIsActive;
+        proxySettings.Host = ProxySettingsHost;
+        proxySettings.Port = ushort.Parse(ProxySettingsPortString);
         
         // ConfigureAwait(true) keeps the resumption on the UI thread, where the bound ProxyChanged
         // is then set.
-        await _proxySettingsService.SetProxySettings(ProxySettings).ConfigureAwait(true);
+        await _proxySettingsService.SetProxySettings(proxySettings).ConfigureAwait(true);
         
+        ProxySettings = proxySettings;
         ProxyChanged = false;
       }
 
