@@ -1,3 +1,4 @@
+using System;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using ManagementInterface.Services;
@@ -47,6 +48,29 @@ namespace ManagementInterface.Tests
 
             await backEnd.DisposeAsync();
             await Eventually.True(() => !main.RegisterEnabled, "register disabled once the uptime hub closes");
+        }
+
+        /// <summary>
+        /// J4: once stopped, the uptime hub connection stays closed past its restart delay and its
+        /// 10 s retry, so Register stays disabled; starting it again enables Register.
+        /// </summary>
+        [Fact]
+        public async Task StoppedUptimeHubStaysClosedUntilStarted()
+        {
+            await using var backEnd = await BackEnd.StartAsync();
+            using var host = ProgramServices.Build();
+            var main = host.Services.GetRequiredService<MainViewModel>();
+            var uptimeHub = host.Services.GetRequiredService<TickHubClientService>();
+            main.Activator.Activate();
+            await Eventually.True(() => main.RegisterEnabled, "uptime hub connected");
+
+            await uptimeHub.StopCommand.Execute();
+            await Eventually.True(() => !main.RegisterEnabled, "register disabled once the uptime hub stops");
+            await Task.Delay(TimeSpan.FromSeconds(11));
+            Assert.False(main.RegisterEnabled);
+
+            await uptimeHub.StartCommand.Execute();
+            await Eventually.True(() => main.RegisterEnabled, "uptime hub connected again");
         }
     }
 }

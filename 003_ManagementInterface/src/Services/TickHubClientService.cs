@@ -29,6 +29,11 @@ namespace ManagementInterface.Services
 
         private readonly HubConnection _connection;
 
+        /// <summary>
+        /// Set by StopCommand and cleared by StartCommand; while set, nothing restarts the connection.
+        /// </summary>
+        private bool _stopped;
+
         public TickHubClientService(ILogger<TickHubClientService> logger, Utils.ProxyLoggerProvider loggerProvider)
         {
             _connection = new HubConnectionBuilder()
@@ -43,13 +48,14 @@ namespace ManagementInterface.Services
             var connectedSubject = new ReplaySubject<bool>(1);
             Connected = connectedSubject.AsObservable();
 
-            // After any close, including one caused by StopCommand, waits 0 to 4 whole seconds and
-            // restarts; a failed restart is logged and retried by the 10 second check below.
+            // After a close that StopCommand did not cause, waits 0 to 4 whole seconds and restarts;
+            // a failed restart is logged and retried by the 10 second check below.
             _connection.Closed += async (error) =>
             {
                 connectedSubject.OnNext(false);
                 await System.Threading.Tasks.Task.Delay(new Random().Next(0, 5) * 1000);
-                await StartCommand.Execute();
+                if (!_stopped)
+                    await StartCommand.Execute();
             };
 
             var tickReceivedSubject = new System.Reactive.Subjects.Subject<Tick>();
@@ -66,19 +72,19 @@ namespace ManagementInterface.Services
             // nothing.
             _connection.On<Tick>("Tick", tickReceivedSubject.OnNext);
 
-            StartCommand = ReactiveCommand.CreateFromTask(_connection.StartAsync);
-            StopCommand = ReactiveCommand.CreateFromTask(_connection.StopAsync);
+            StartCommand = ReactiveCommand.CreateFromTask(() => { _stopped = false; return _connection.StartAsync(); });
+            StopCommand = ReactiveCommand.CreateFromTask(() => { _stopped = true; return _connection.StopAsync(); });
             StartCommand.ThrownExceptions
                 .Subscribe(ex => { logger.LogError(ex, "Error during execution of StartCommand"); });
             StartCommand.Subscribe(_ => connectedSubject.OnNext(true));
 
-            // Starts at once and every 10 seconds while disconnected.
+            // Starts at once and every 10 seconds while disconnected and not stopped.
             (Observable
                     .Merge(
                         Observable.Return(Unit.Default),
                         Observable.Interval(TimeSpan.FromSeconds(10)).Select(_ => Unit.Default))
                     .ObserveOn(RxApp.MainThreadScheduler))
-                .Where(b => _connection.State == HubConnectionState.Disconnected)
+                .Where(b => !_stopped && _connection.State == HubConnectionState.Disconnected)
                 .InvokeCommand(StartCommand);
         }
     }
