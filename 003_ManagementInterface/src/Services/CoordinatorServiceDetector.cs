@@ -56,10 +56,11 @@ public class CoordinatorServiceDetector : IAsyncDisposable
             _disposed = true;
             _cts.Cancel();
             _cts.Dispose();
-            // The loop is awaited before the subject is disposed, so it cannot push into a
+            // The loop is awaited before the subjects are disposed, so it cannot push into a
             // disposed subject.
             await _runTask.ConfigureAwait(true);
             _detectedSubject.Dispose();
+            _canActivateSensorsSubject.Dispose();
         }
     }
 
@@ -70,10 +71,12 @@ public class CoordinatorServiceDetector : IAsyncDisposable
             try
             {
                 // Each uptime message triggers a fresh segmented-network status check; its arrival
-                // counts as proof the coordinator is up.
-                await foreach (var _ in _uptimeServiceClient.StreamUptime(new Google.Protobuf.WellKnownTypes.Empty(), null, null, cancellationToken).ResponseStream.ReadAllAsync(cancellationToken).ConfigureAwait(true))
+                // counts as proof the coordinator is up. The call is disposed when the loop leaves it,
+                // so a failed status request does not leave the stream open.
+                using var uptimeCall = _uptimeServiceClient.StreamUptime(new Google.Protobuf.WellKnownTypes.Empty(), null, null, cancellationToken);
+                await foreach (var _ in uptimeCall.ResponseStream.ReadAllAsync(cancellationToken).ConfigureAwait(true))
                 {
-                    var status = await _segmentedNetworkServiceClient.GetSegmentedNetworkStatusAsync(new Google.Protobuf.WellKnownTypes.Empty(), null, null, CancellationToken.None).ConfigureAwait(true);
+                    var status = await _segmentedNetworkServiceClient.GetSegmentedNetworkStatusAsync(new Google.Protobuf.WellKnownTypes.Empty(), null, null, cancellationToken).ConfigureAwait(true);
                     _detectedSubject.OnNext(true);
 
                     // Sensors may be activated on a network that is not segmented, or only while
