@@ -202,21 +202,21 @@ namespace ManagementInterface.ViewModels
 
             try
             {
-                _joiningSessionCts = new CancellationTokenSource();
-                var joiningSessionDataStream = _sensorServiceClient.JoiningSession(new Empty(), cancellationToken: _joiningSessionCts.Token);
+                var cts = _joiningSessionCts = new CancellationTokenSource();
+                var joiningSessionDataStream = _sensorServiceClient.JoiningSession(new Empty(), cancellationToken: cts.Token);
 
                 // Reads the stream on a pool thread so the UI thread never blocks. Whether the
-                // stream ends, throws or is cancelled, the finally block always calls
-                // StopJoiningSession on the main thread (it may open the popup window), which
-                // resets the running flag.
+                // stream ends, throws or is cancelled, the finally block calls StopJoiningSession
+                // on the main thread (it may open the popup window), which resets the running
+                // flag, unless this session was already stopped and the field holds a newer one.
                 Task.Run(async () =>
                 {
                     try
                     {
-                        // Reads the field inside the lambda, not a captured copy. If
-                        // StopJoiningSession has already nulled it, this throws; the catch logs
-                        // that and the finally still runs.
-                        await foreach (var js in joiningSessionDataStream.ResponseStream.ReadAllAsync(_joiningSessionCts.Token))
+                        // Uses this session's own source, not the field, which a later session may
+                        // hold. If StopJoiningSession has already disposed it, this throws; the
+                        // catch logs that and the finally still runs.
+                        await foreach (var js in joiningSessionDataStream.ResponseStream.ReadAllAsync(cts.Token))
                         {
                             // Pushed from the pool thread; the subscription set up at activation
                             // moves handling onto the main thread before any collection is
@@ -230,7 +230,11 @@ namespace ManagementInterface.ViewModels
                     }
                     finally
                     {
-                        RxApp.MainThreadScheduler.Schedule(StopJoiningSession);
+                        RxApp.MainThreadScheduler.Schedule(() =>
+                        {
+                            if (_joiningSessionCts == cts)
+                                StopJoiningSession();
+                        });
                     }
                 });
             }
@@ -308,8 +312,14 @@ namespace ManagementInterface.ViewModels
             {
                 if (found)
                 {
-                    // Assumes a row that was found already has a JoinResult. Rows created from
-                    // DeviceInfo alone have none.
+                    // A row created from DeviceInfo alone has no JoinResult yet, so it gets the
+                    // same placeholder as an unknown device.
+                    joiningSensorRow.JoinResult ??= new JoinResult
+                    {
+                        IeeeAddress = deviceInfo.IeeeAddress,
+                        JoinDateTime = DateTime.UtcNow.ToTimestamp(),
+                        NetworkAddress = 0
+                    };
                     joiningSensorRow.JoinResult.Status = JoinResult.Types.JoinStatus.Hardwaredefect;
                     joiningSensorRow.Info = deviceInfo;
                     AddOrMoveToTop(joiningSensorRow);
