@@ -285,7 +285,10 @@ namespace ManagementInterface.ViewModels
             }
             catch
             {
-
+                // A failed status call counts as no access, as the add-on entries do.
+                ListModuleStates[Label_Core].SubModuleStates[Label_Internet] = false;
+                ListModuleStates[Label_Core].SubModuleStates[Label_CowServerStatus] = false;
+                ListModuleStates[Label_Core].SubModuleStates[Label_CowServerUserAccess] = false;
             }
 
             return Unit.Default;
@@ -370,6 +373,7 @@ namespace ManagementInterface.ViewModels
             _receiverServiceClient = receiverServiceClient;
             _coordinatorServiceClient = coordinatorServiceClient;
 
+            GUI_Label_CoordinatorItems.Clear();
             GUI_Label_CoordinatorItems.Add(GUI_Label_ServiceActive);
             GUI_Label_CoordinatorItems.Add(GUI_Label_CoordinatorConfigured);
             GUI_Label_CoordinatorItems.Add(GUI_Label_CoordinatorActive);
@@ -430,13 +434,13 @@ namespace ManagementInterface.ViewModels
                     }
                     catch (Exception)
                     {
+                        ConfiguredReceiver = null;
                     }
                     finally
                     {
-                        // A failed call is swallowed and leaves ConfiguredReceiver holding the
-                        // last successful response (or null before any), so this check uses that
-                        // older value. The coordinator counts as configured only with a non-blank
-                        // COM port and a non-zero IEEE address.
+                        // A failed call is swallowed and clears ConfiguredReceiver, so the
+                        // coordinator then counts as not configured. It counts as configured only
+                        // with a non-blank COM port and a non-zero IEEE address.
                         if (ConfiguredReceiver != null &&
                             !string.IsNullOrWhiteSpace(ConfiguredReceiver.ComPort) &&
                             ConfiguredReceiver.IeeeAddress != 0)
@@ -449,12 +453,13 @@ namespace ManagementInterface.ViewModels
                     }
                     catch (Exception)
                     {
+                        _coordinatorStatus = null;
                     }
                     finally
                     {
-                        // Like the check above, this reads whatever _coordinatorStatus holds after
-                        // a failed call. The coordinator is active only in the Watching state;
-                        // every other status maps to false.
+                        // Like the check above, a failed call leaves _coordinatorStatus null and
+                        // the coordinator inactive. The coordinator is active only in the Watching
+                        // state; every other status maps to false.
                         if (_coordinatorStatus != null)
                             CoordinatorActive = _coordinatorStatus.Status == CoordinatorStatus.Watching;
                     }
@@ -465,6 +470,7 @@ namespace ManagementInterface.ViewModels
                     }
                     catch (Exception)
                     {
+                        _coordinatorSyncStatus = null;
                     }
                     finally
                     {
