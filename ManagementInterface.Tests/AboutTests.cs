@@ -15,7 +15,7 @@ namespace ManagementInterface.Tests
     public class AboutTests
     {
         /// <summary>
-        /// J14: every known module in its order with its installed version (null when not
+        /// Every known module in its order with its installed version (null when not
         /// installed), "-" for user and account until a login fills them, and the application
         /// identifier split into its 32 and 4 character parts.
         /// </summary>

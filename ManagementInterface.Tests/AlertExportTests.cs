@@ -11,7 +11,7 @@ namespace ManagementInterface.Tests
     public class AlertExportTests
     {
         /// <summary>
-        /// J8: the stored settings show unsaved-state null; each change is posted and saved, an
+        /// The stored settings show unsaved-state null; each change is posted and saved, an
         /// unsupported type is not; a new view model reads the changes back; the trigger exports.
         /// </summary>
         [Fact]

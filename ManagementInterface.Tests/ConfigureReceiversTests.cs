@@ -13,7 +13,7 @@ namespace ManagementInterface.Tests
     public class ConfigureReceiversTests
     {
         /// <summary>
-        /// J9: the attached receivers are listed; a receiver no longer attached gives the error mark
+        /// The attached receivers are listed; a receiver no longer attached gives the error mark
         /// with its address; configuring an attached one clears it and the list shows the coordinator;
         /// with the service down, loading and configuring fail without ending the program.
         /// </summary>
@@ -45,7 +45,7 @@ namespace ManagementInterface.Tests
         }
 
         /// <summary>
-        /// J10: a receiver becomes a router and the list shows it; the coordinator is refused as a
+        /// A receiver becomes a router and the list shows it; the coordinator is refused as a
         /// router, which gives the error mark with its address; with the service down, loading and
         /// configuring fail without ending the program.
         /// </summary>

@@ -13,7 +13,7 @@ namespace ManagementInterface.Tests
     public class CoordinatorServiceDetectorTests
     {
         /// <summary>
-        /// J11/J13 rule: sensors can be activated on a network that is not segmented, whatever its
+        /// Sensors can be activated on a network that is not segmented, whatever its
         /// segment, and on segment 1 of a segmented one only; the coordinator counts as detected
         /// while its service answers.
         /// </summary>

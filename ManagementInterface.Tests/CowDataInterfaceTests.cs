@@ -13,7 +13,7 @@ namespace ManagementInterface.Tests
     public class CowDataInterfaceTests
     {
         /// <summary>
-        /// J12: the stored settings, sources, versions and filter headers show; a changed version,
+        /// The stored settings, sources, versions and filter headers show; a changed version,
         /// source, filter, directory and the enabled flag are stored and read back by a new view
         /// model; an unknown version is refused.
         /// </summary>
@@ -67,7 +67,7 @@ namespace ManagementInterface.Tests
         }
 
         /// <summary>
-        /// J12: Upload opens the confirmation; Ok fails without matching files in the directory and
+        /// Upload opens the confirmation; Ok fails without matching files in the directory and
         /// succeeds with them; Cancel closes it.
         /// </summary>
         [Fact]

@@ -13,7 +13,7 @@ namespace ManagementInterface.Tests
     public class DashboardTests
     {
         /// <summary>
-        /// J6: the core states come from the core status (user access only after login), a clicked
+        /// The core states come from the core status (user access only after login), a clicked
         /// module shows its detail list until clicked again, and a module whose service is down
         /// shows Error and a false overall state.
         /// </summary>

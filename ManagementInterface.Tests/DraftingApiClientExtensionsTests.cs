@@ -12,7 +12,7 @@ namespace ManagementInterface.Tests
     public class DraftingApiClientExtensionsTests
     {
         /// <summary>
-        /// Rule of J7: each known export type reads as its own configuration class with its specific
+        /// Each known export type reads as its own configuration class with its specific
         /// field kept, an unknown type as the basic configuration, and both moments are read.
         /// </summary>
         [Fact]

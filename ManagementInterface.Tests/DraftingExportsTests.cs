@@ -12,7 +12,7 @@ namespace ManagementInterface.Tests
     public class DraftingExportsTests
     {
         /// <summary>
-        /// J7: the exports, areas and times load; each add command adds an export of its kind;
+        /// The exports, areas and times load; each add command adds an export of its kind;
         /// selecting one gives its kind's editor; a save is read back and a delete removes it.
         /// </summary>
         [Fact]

@@ -10,7 +10,7 @@ namespace ManagementInterface.Tests
     public class JoiningSensorRowTests
     {
         /// <summary>
-        /// J11: each join status gives its message and failed flag; without a result the row is pending.
+        /// Each join status gives its message and failed flag; without a result the row is pending.
         /// </summary>
         [Fact]
         public void StatusGivesMessageAndFailed()
@@ -35,7 +35,7 @@ namespace ManagementInterface.Tests
         }
 
         /// <summary>
-        /// J11: the address comes from the result, else from the device info; the software version
+        /// The address comes from the result, else from the device info; the software version
         /// is 0.0 until known; a status changed in place after the result is set shows at once.
         /// </summary>
         [Fact]

@@ -13,7 +13,7 @@ namespace ManagementInterface.Tests
     public class LoginTests
     {
         /// <summary>
-        /// J5: empty fields and an unknown account each give their message; a good account logs in
+        /// Empty fields and an unknown account each give their message; a good account logs in
         /// and the main view model moves from the login screen to the dashboard.
         /// </summary>
         [Fact]

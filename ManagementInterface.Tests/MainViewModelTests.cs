@@ -13,7 +13,7 @@ namespace ManagementInterface.Tests
     public class MainViewModelTests
     {
         /// <summary>
-        /// J4: entries of a module whose service is down and the dashboard before login do nothing,
+        /// Entries of a module whose service is down and the dashboard before login do nothing,
         /// the sensor-network header only toggles its submenu, an answering module's entry navigates
         /// and is selected; Register follows the login and the uptime hub connection.
         /// </summary>
@@ -51,7 +51,7 @@ namespace ManagementInterface.Tests
         }
 
         /// <summary>
-        /// J4: once stopped, the uptime hub connection stays closed past its restart delay and its
+        /// Once stopped, the uptime hub connection stays closed past its restart delay and its
         /// 10 s retry, so Register stays disabled; starting it again enables Register.
         /// </summary>
         [Fact]

@@ -14,7 +14,7 @@ namespace ManagementInterface.Tests
     public class ServiceMonitoringTests
     {
         /// <summary>
-        /// J6 rules: with no module running and none out of sync the core items count as true
+        /// With no module running and none out of sync the core items count as true
         /// without asking the service, otherwise the service answers; modules not installed lose
         /// their entry; the overall status needs entries and all of them true.
         /// </summary>
@@ -60,7 +60,7 @@ namespace ManagementInterface.Tests
         }
 
         /// <summary>
-        /// J6 rules: the coordinator counts as configured only with a com port and a non-zero
+        /// The coordinator counts as configured only with a com port and a non-zero
         /// address, as active only while watching, and as unsynchronised only when out of sync.
         /// </summary>
         [Fact]

@@ -38,7 +38,7 @@ namespace ManagementInterface.Tests
         }
 
         /// <summary>
-        /// J13: the segment list marks the current and the in-use segments; a free segment becomes
+        /// The segment list marks the current and the in-use segments; a free segment becomes
         /// current, one another holds is refused; reloading the account settings restores the segment.
         /// </summary>
         [Fact]
@@ -65,7 +65,7 @@ namespace ManagementInterface.Tests
         }
 
         /// <summary>
-        /// J13: the proxy settings come from the core service; an edit is unsaved until stored, then
+        /// The proxy settings come from the core service; an edit is unsaved until stored, then
         /// a new view model reads it from the core service; with the services down, storing and
         /// reloading the account settings fail without ending the program.
         /// </summary>

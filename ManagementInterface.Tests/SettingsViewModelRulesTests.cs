@@ -8,7 +8,7 @@ namespace ManagementInterface.Tests
     public class SettingsViewModelRulesTests
     {
         /// <summary>
-        /// Rule of J13: a non-numeric, empty or out-of-range port shows the invalid port message and
+        /// A non-numeric, empty or out-of-range port shows the invalid port message and
         /// leaves nothing to save and the settings unsaved; a valid port clears the message.
         /// </summary>
         [Fact]
@@ -33,7 +33,7 @@ namespace ManagementInterface.Tests
         }
 
         /// <summary>
-        /// Rule of J13: selecting a segment other than the current one leaves the settings unsaved;
+        /// Selecting a segment other than the current one leaves the settings unsaved;
         /// selecting the current one again makes them saved.
         /// </summary>
         [Fact]

@@ -10,7 +10,7 @@ namespace ManagementInterface.Tests
     public class SingleInstanceTests
     {
         /// <summary>
-        /// J2: a second start finds the first holding the mutex, runs WhenNotFirstInstance and stops;
+        /// A second start finds the first holding the mutex, runs WhenNotFirstInstance and stops;
         /// the first keeps running and is told through the pipe.
         /// </summary>
         [Fact]
