@@ -23,7 +23,6 @@ namespace ManagementInterface.ViewModels
     {
         private readonly IDraftingApiClient _apiClient;
         private readonly IOptions<ManagementInterfaceOptions> _managementInterfaceOptions;
-        private readonly IDraftingExportConfigurationViewModel? _exportConfigurationViewModel;
 
         [Reactive]
         public ICollection<DraftingExportDto>? Exports { get; private set; }
@@ -118,7 +117,7 @@ namespace ManagementInterface.ViewModels
                     logger.LogError(ex, $"Error during execution of {nameof(AddDeLavalDSGExportCommand)}");
                 });
 
-            AddODonnelExportCommand = ReactiveCommand.CreateFromTask(AddDonnelExport);
+            AddODonnelExportCommand = ReactiveCommand.CreateFromTask(AddODonnelExport);
             AddODonnelExportCommand.ThrownExceptions.Subscribe(
                 ex =>
                 {
@@ -196,10 +195,7 @@ namespace ManagementInterface.ViewModels
                 });
         }
 
-        /// <summary>
-        /// The ODonnel export command is wired to this method.
-        /// </summary>
-        private async Task AddDonnelExport()
+        private async Task AddODonnelExport()
         {
             var configuration = new ODonnelExportConfiguration()
             {
