@@ -14,7 +14,7 @@ namespace ManagementInterface.ViewModels
 {
     public class ServiceMonitoring
     {
-        public ModuleServiceDetector _moduleServiceDetector { get; }
+        public ModuleServiceDetector ModuleServiceDetector { get; }
         //Shared Status Service for Core and Module SubModules
         private readonly CoreService.Grpc.StatusService.StatusServiceClient _statusServiceClient;
 
@@ -60,7 +60,6 @@ namespace ManagementInterface.ViewModels
 
         public const string Label_SyncStatus = "Synchronization status";
         public string GUI_Label_SyncStatus => Messages.SynchronizationStatus;
-        public static int intrandomvalue = 1;
         /// <summary>
         /// Keyed by the untranslated Label_* constants. Core is added in the constructor. Each
         /// add-on entry exists only while its Service_Monitoring_*Status method is called with the
@@ -167,7 +166,7 @@ namespace ManagementInterface.ViewModels
             CowDataService.Grpc.CowDataService.CowDataServiceClient cowDataServiceClient,
             ModuleServiceDetector moduleServiceDetector)
         {
-            _moduleServiceDetector = moduleServiceDetector;
+            ModuleServiceDetector = moduleServiceDetector;
             GUI_Label_CoreItems.Clear();
             GUI_Label_CoreItems.Add(GUI_Label_Internet);
             GUI_Label_CoreItems.Add(GUI_Label_CowServerStatus);
@@ -213,40 +212,25 @@ namespace ManagementInterface.ViewModels
         /// </summary>
         private bool OverallSyncStatus()
         {
-            bool ServiceActive = true;
-            bool showSynchStatus = true;
-
             if (ListModuleStates.ContainsKey(Label_AlertExport))
             {
-                ServiceActive = false;
                 if ((ListModuleStates[Label_AlertExport].SubModuleStates[Label_SyncStatus] == false) && (ListModuleStates[Label_AlertExport].SubModuleStates[Label_ServiceActive] == true))
                     return false;
-                else if (ListModuleStates[Label_AlertExport].SubModuleStates[Label_ServiceActive] == true)
-                    showSynchStatus = false;
             }
             if (ListModuleStates.ContainsKey(Label_SensorNetwork))
             {
-                ServiceActive = false;
                 if ((ListModuleStates[Label_SensorNetwork].SubModuleStates[Label_SyncStatus] == false) && (ListModuleStates[Label_SensorNetwork].SubModuleStates[Label_ServiceActive] == true))
                     return false;
-                else if (ListModuleStates[Label_SensorNetwork].SubModuleStates[Label_ServiceActive] == true)
-                    showSynchStatus = false;
             }
             if (ListModuleStates.ContainsKey(Label_CowData))
             {
-                ServiceActive = false;
                 if ((ListModuleStates[Label_CowData].SubModuleStates[Label_SyncStatus] == false) && (ListModuleStates[Label_CowData].SubModuleStates[Label_ServiceActive] == true))
                     return false;
-                else if (ListModuleStates[Label_CowData].SubModuleStates[Label_ServiceActive] == true)
-                    showSynchStatus = false;
             }
             if (ListModuleStates.ContainsKey(Label_Drafting))
             {
-                ServiceActive = false;
                 if ((ListModuleStates[Label_Drafting].SubModuleStates[Label_SyncStatus] == false) && (ListModuleStates[Label_Drafting].SubModuleStates[Label_ServiceActive] == true))
                     return false;
-                else if (ListModuleStates[Label_Drafting].SubModuleStates[Label_ServiceActive] == true)
-                    showSynchStatus = false;
             }
 
             return true;
@@ -264,7 +248,7 @@ namespace ManagementInterface.ViewModels
                 // When no modules are running and no active add-on is out of sync, the core items
                 // are set true without calling the status service. OverallSyncStatus is only
                 // evaluated when the module count is zero.
-                if (_moduleServiceDetector.NrOfModulesRunning == 0 && OverallSyncStatus())
+                if (ModuleServiceDetector.NrOfModulesRunning == 0 && OverallSyncStatus())
                 {
                     ListModuleStates[Label_Core].SubModuleStates[Label_Internet] = true;
                     ListModuleStates[Label_Core].SubModuleStates[Label_CowServerStatus] = true;
@@ -316,8 +300,7 @@ namespace ManagementInterface.ViewModels
             {
                 try
                 {
-                    var response = await _alertexportServiceClient.AlertExportStatusAsync(new Empty());
-                    _alertExportstatus = response;
+                    _alertExportstatus = await _alertexportServiceClient.AlertExportStatusAsync(new Empty());
 
                     // Both flags come straight from the response. Any failure, including a null
                     // client, falls into the catch and sets both to false.
@@ -348,7 +331,7 @@ namespace ManagementInterface.ViewModels
                     // does nothing unless the Alert export key is already in ListModuleStates.
                     ListModuleStates.Add(Label_AlertExport, new ModuleDetails());
                     ListModuleStates[Label_AlertExport].SubModuleStates.Add(Label_ServiceActive, false);
-                    ListModuleStates[Label_AlertExport].SubModuleStates.Add(Label_SyncStatus, false); ;
+                    ListModuleStates[Label_AlertExport].SubModuleStates.Add(Label_SyncStatus, false);
                 }
 
                 // ConfigureAwait(true) resumes on the captured context, so the dictionary writes
@@ -381,28 +364,24 @@ namespace ManagementInterface.ViewModels
         }
         private async Task<Unit> LoadAttachedReceivers()
         {
-            var response = await _receiverServiceClient.GetAttachedReceiversAsync(new Empty());
-            AttachedReceivers = response;
+            AttachedReceivers = await _receiverServiceClient.GetAttachedReceiversAsync(new Empty());
             return Unit.Default;
         }
 
         private async Task<Unit> LoadConfiguredReceivers()
         {
-            var response = await _receiverServiceClient.GetConfiguredCoordinatorAsync(new Empty());
-            ConfiguredReceiver = response;
+            ConfiguredReceiver = await _receiverServiceClient.GetConfiguredCoordinatorAsync(new Empty());
             return Unit.Default;
         }
 
         async Task LoadCoordinatorStatus()
         {
-            var response = await _coordinatorServiceClient.CoordinatorStatusAsync(new Empty());
-            _coordinatorStatus = response;
+            _coordinatorStatus = await _coordinatorServiceClient.CoordinatorStatusAsync(new Empty());
         }
 
         async Task LoadCoordinatorSyncStatus()
         {
-            var response = await _coordinatorServiceClient.CoordinatorSyncStatusAsync(new Empty());
-            _coordinatorSyncStatus = response;
+            _coordinatorSyncStatus = await _coordinatorServiceClient.CoordinatorSyncStatusAsync(new Empty());
         }
 
         /// <summary>
@@ -518,8 +497,7 @@ namespace ManagementInterface.ViewModels
 
         private async Task<Unit> GetCowDataStatus()
         {
-            var response = await _cowdataServiceClient.CowDataStatusAsync(new Empty());
-            _cowdataStatus = response;
+            _cowdataStatus = await _cowdataServiceClient.CowDataStatusAsync(new Empty());
             return Unit.Default;
         }
 
@@ -558,7 +536,7 @@ namespace ManagementInterface.ViewModels
                 {
                     ListModuleStates.Add(Label_CowData, new ModuleDetails());
                     ListModuleStates[Label_CowData].SubModuleStates.Add(Label_ServiceActive, false);
-                    ListModuleStates[Label_CowData].SubModuleStates.Add(Label_SyncStatus, false); ;
+                    ListModuleStates[Label_CowData].SubModuleStates.Add(Label_SyncStatus, false);
                 }
                 if (ListModuleStates.ContainsKey(Label_CowData))
                 {
@@ -587,10 +565,8 @@ namespace ManagementInterface.ViewModels
 
         async Task<Unit> GetDraftingStatus()
         {
-            var response = await _draftingServiceClient.DraftingStatusAsync(new Empty());
-            _draftingStatus = response;
+            _draftingStatus = await _draftingServiceClient.DraftingStatusAsync(new Empty());
             return Unit.Default;
-
         }
 
         /// <summary>
@@ -630,7 +606,7 @@ namespace ManagementInterface.ViewModels
                 {
                     ListModuleStates.Add(Label_Drafting, new ModuleDetails());
                     ListModuleStates[Label_Drafting].SubModuleStates.Add(Label_ServiceActive, false);
-                    ListModuleStates[Label_Drafting].SubModuleStates.Add(Label_SyncStatus, false); ;
+                    ListModuleStates[Label_Drafting].SubModuleStates.Add(Label_SyncStatus, false);
                 }
                 if (ListModuleStates.ContainsKey(Label_Drafting))
                 {
