@@ -84,17 +84,17 @@ namespace ManagementInterface.ViewModels
                         new IDashboardViewModel.StatusViewModel()
                         {
                             Name = ServiceMonitoring.GUI_Label_CoreItems[0],
-                            Status = _serviceMonitoring.ListModuleStates["Core"].SubModuleStates[ServiceMonitoring.Label_CoreItems[0]] ? TextOk : TextError
+                            Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_Core].SubModuleStates[ServiceMonitoring.Label_CoreItems[0]] ? TextOk : TextError
                         },
                         new IDashboardViewModel.StatusViewModel()
                         {
                             Name = ServiceMonitoring.GUI_Label_CoreItems[1],
-                            Status = _serviceMonitoring.ListModuleStates["Core"].SubModuleStates[ServiceMonitoring.Label_CoreItems[1]] ? TextOk : TextError
+                            Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_Core].SubModuleStates[ServiceMonitoring.Label_CoreItems[1]] ? TextOk : TextError
                         },
                         new IDashboardViewModel.StatusViewModel()
                         {
                             Name = ServiceMonitoring.GUI_Label_CoreItems[2],
-                            Status = _serviceMonitoring.ListModuleStates["Core"].SubModuleStates[ServiceMonitoring.Label_CoreItems[2]] ? TextOk : TextError
+                            Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_Core].SubModuleStates[ServiceMonitoring.Label_CoreItems[2]] ? TextOk : TextError
                         },
                     };
 
@@ -108,22 +108,22 @@ namespace ManagementInterface.ViewModels
                             new IDashboardViewModel.StatusViewModel()
                             {
                                 Name = ServiceMonitoring.GUI_Label_CoordinatorItems[0],
-                                Status = _serviceMonitoring.ListModuleStates["Sensor network"].SubModuleStates[ServiceMonitoring.Label_CoordinatorItems[0]] ? TextOk : TextError
+                                Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_SensorNetwork].SubModuleStates[ServiceMonitoring.Label_CoordinatorItems[0]] ? TextOk : TextError
                             },
                             new IDashboardViewModel.StatusViewModel()
                             {
                                 Name = ServiceMonitoring.GUI_Label_CoordinatorItems[1],
-                                Status = _serviceMonitoring.ListModuleStates["Sensor network"].SubModuleStates[ServiceMonitoring.Label_CoordinatorItems[1]]  ? TextOk : TextError
+                                Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_SensorNetwork].SubModuleStates[ServiceMonitoring.Label_CoordinatorItems[1]]  ? TextOk : TextError
                             },
                             new IDashboardViewModel.StatusViewModel()
                             {
                                 Name = ServiceMonitoring.GUI_Label_CoordinatorItems[2],
-                                Status = _serviceMonitoring.ListModuleStates["Sensor network"].SubModuleStates[ServiceMonitoring.Label_CoordinatorItems[2]] ? TextOk : TextError
+                                Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_SensorNetwork].SubModuleStates[ServiceMonitoring.Label_CoordinatorItems[2]] ? TextOk : TextError
                             },
                             new IDashboardViewModel.StatusViewModel()
                             {
                                 Name = ServiceMonitoring.GUI_Label_CoordinatorItems[3],
-                                Status = _serviceMonitoring.ListModuleStates["Sensor network"].SubModuleStates[ServiceMonitoring.Label_CoordinatorItems[3]] ? TextOk : TextError
+                                Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_SensorNetwork].SubModuleStates[ServiceMonitoring.Label_CoordinatorItems[3]] ? TextOk : TextError
                             },                            
                         };
                     }
@@ -136,12 +136,12 @@ namespace ManagementInterface.ViewModels
                             {
                                 Name = ServiceMonitoring.GUI_Label_DraftingItems[0],
                                 
-                                Status = _serviceMonitoring.ListModuleStates["Drafting export"].SubModuleStates[ServiceMonitoring.Label_DraftingItems[0]] ? TextOk : TextError
+                                Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_Drafting].SubModuleStates[ServiceMonitoring.Label_DraftingItems[0]] ? TextOk : TextError
                             },
                             new IDashboardViewModel.StatusViewModel()
                             {
                                 Name =ServiceMonitoring.GUI_Label_DraftingItems[1],
-                                Status = _serviceMonitoring.ListModuleStates["Drafting export"].SubModuleStates[ServiceMonitoring.Label_DraftingItems[1]]  ? TextOk : TextError,
+                                Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_Drafting].SubModuleStates[ServiceMonitoring.Label_DraftingItems[1]]  ? TextOk : TextError,
                             },
                         };
                     }
@@ -153,12 +153,12 @@ namespace ManagementInterface.ViewModels
                             new IDashboardViewModel.StatusViewModel()
                             {
                                 Name = ServiceMonitoring.GUI_Label_AlertExportItems[0],
-                                Status = _serviceMonitoring.ListModuleStates["Alert export"].SubModuleStates[ServiceMonitoring.Label_AlertExportItems[0]] ? TextOk : TextError
+                                Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_AlertExport].SubModuleStates[ServiceMonitoring.Label_AlertExportItems[0]] ? TextOk : TextError
                             },
                             new IDashboardViewModel.StatusViewModel()
                             {
                                 Name = ServiceMonitoring.GUI_Label_AlertExportItems[1],
-                                Status = _serviceMonitoring.ListModuleStates["Alert export"].SubModuleStates[ServiceMonitoring.Label_AlertExportItems[1]]  ? TextOk : TextError
+                                Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_AlertExport].SubModuleStates[ServiceMonitoring.Label_AlertExportItems[1]]  ? TextOk : TextError
                             },
                         };
                     }
@@ -170,12 +170,12 @@ namespace ManagementInterface.ViewModels
                             new IDashboardViewModel.StatusViewModel()
                             {
                                 Name = ServiceMonitoring.GUI_Label_CowDataItems[0],
-                                Status = _serviceMonitoring.ListModuleStates["CowData interface"].SubModuleStates[ServiceMonitoring.Label_CowDataItems[0]] ? TextOk : TextError
+                                Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_CowData].SubModuleStates[ServiceMonitoring.Label_CowDataItems[0]] ? TextOk : TextError
                             },
                             new IDashboardViewModel.StatusViewModel()
                             {
                                 Name = ServiceMonitoring.GUI_Label_CowDataItems[1],
-                                Status = _serviceMonitoring.ListModuleStates["CowData interface"].SubModuleStates[ServiceMonitoring.Label_CowDataItems[1]]  ? TextOk : TextError
+                                Status = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_CowData].SubModuleStates[ServiceMonitoring.Label_CowDataItems[1]]  ? TextOk : TextError
                             },
                         };
                     }
@@ -189,19 +189,19 @@ namespace ManagementInterface.ViewModels
                     // module keeps its last value, which is false if it was never set.
                     if (ModuleServiceDetector.SensorNetworkVisible)
                     {
-                        SensorNetworkStatus = _serviceMonitoring.ListModuleStates["Sensor network"].OverallState.Value;
+                        SensorNetworkStatus = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_SensorNetwork].OverallState.Value;
                     }
                     if (ModuleServiceDetector.DraftingVisible)
                     {
-                        DraftingStatus = _serviceMonitoring.ListModuleStates["Drafting export"].OverallState.Value;
+                        DraftingStatus = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_Drafting].OverallState.Value;
                     }
                     if (ModuleServiceDetector.AlertExportVisible)
                     {
-                        AlertExportStatus = _serviceMonitoring.ListModuleStates["Alert export"].OverallState.Value;
+                        AlertExportStatus = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_AlertExport].OverallState.Value;
                     }
                     if (ModuleServiceDetector.CowDataInterfaceVisible)
                     {
-                        CowDataStatus = _serviceMonitoring.ListModuleStates["CowData interface"].OverallState.Value;
+                        CowDataStatus = _serviceMonitoring.ListModuleStates[ServiceMonitoring.Label_CowData].OverallState.Value;
                     }
                 }
                 catch (Exception)
