@@ -23,8 +23,6 @@ namespace ManagementInterface.ViewModels
         private const string alertExportService = "AlertExportService";
         private const string coordinatorService = "CoordinatorService";
         private const string cowDataService = "CowDataService";
-        private ICollection<IAboutViewModel.ModuleViewModel> modules;
-        private string _appId;
 
         public ViewModelActivator Activator { get; set; } = new ViewModelActivator();
         public int CurrentYear { get; } = DateTime.Now.Year;
@@ -93,15 +91,8 @@ namespace ManagementInterface.ViewModels
 
         }
 
-        /// <summary>
-        /// The explicit getter and setter already raise change notifications themselves.
-        /// </summary>
         [Reactive]
-        public ICollection<IAboutViewModel.ModuleViewModel> Modules
-        {
-            get => modules;
-            set => this.RaiseAndSetIfChanged(ref modules, value);
-        }
+        public ICollection<IAboutViewModel.ModuleViewModel> Modules { get; set; }
 
         public string UrlPathSegment => "About";
 
@@ -112,11 +103,7 @@ namespace ManagementInterface.ViewModels
         public string MasterUsername { [ObservableAsProperty] get; }
 
         [Reactive]
-        public string AppId
-        {
-            get => _appId;
-            private set => this.RaiseAndSetIfChanged(ref _appId, value);
-        }
+        public string AppId { get; private set; }
 
         public string AppIdFirst { [ObservableAsProperty] get; }
         public string AppIdSecond { [ObservableAsProperty] get; }

@@ -17,8 +17,6 @@ public class ConfigureRoutersViewModel : ReactiveObject, IConfigureRoutersViewMo
 {
     private readonly RouterService.RouterServiceClient _routerServiceClient;
     private readonly ReceiverService.ReceiverServiceClient _receiverServiceClient;
-    private bool _configurationHasErrored;
-    private ulong _erroredReceivedIeeeAddressField;
 
     public ConfigureRoutersViewModel(IScreen hostScreen, ReceiverService.ReceiverServiceClient receiverServiceClient,
         RouterService.RouterServiceClient routerServiceClient, ILogger<ConfigureRoutersViewModel> logger)
@@ -53,20 +51,12 @@ public class ConfigureRoutersViewModel : ReactiveObject, IConfigureRoutersViewMo
     public bool AnyCommandExecuting { [ObservableAsProperty] get; }
 
     [Reactive]
-    public bool ConfigurationHasErrored
-    {
-        get => _configurationHasErrored;
-        set => this.RaiseAndSetIfChanged(ref _configurationHasErrored, value);
-    }
+    public bool ConfigurationHasErrored { get; set; }
 
     public ReactiveCommand<ReceiverInfo, Unit> ConfigureRouterCommand { get; }
 
     [Reactive]
-    public ulong ErroredReceivedIeeeAddress
-    {
-        get => _erroredReceivedIeeeAddressField;
-        set => this.RaiseAndSetIfChanged(ref _erroredReceivedIeeeAddressField, value);
-    }
+    public ulong ErroredReceivedIeeeAddress { get; set; }
 
     public IScreen HostScreen { get; }
 
