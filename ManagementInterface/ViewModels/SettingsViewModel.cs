@@ -127,14 +127,13 @@ namespace ManagementInterface.ViewModels
         // settings if they are already present, so the form fills whether the settings arrive
         // before, during or after activation.
         d.Add(
-          Observable.Select(
-              Observable.FromEventPattern(
-                handler => _proxySettingsService.OnCurrentProxySettingsChanged += handler,
-                handler => _proxySettingsService.OnCurrentProxySettingsChanged -= handler),
-              _ => _proxySettingsService.CurrentProxySettings).Merge(
-            Observable.Where(Observable.Defer(() => Observable.Return(_proxySettingsService.CurrentProxySettings)), p => p != null))
-            .ObserveOn(RxApp.MainThreadScheduler).Subscribe(
-            _ => { ReloadProxySettings(); }));
+          Observable.FromEventPattern(
+              handler => _proxySettingsService.OnCurrentProxySettingsChanged += handler,
+              handler => _proxySettingsService.OnCurrentProxySettingsChanged -= handler)
+            .Select(_ => _proxySettingsService.CurrentProxySettings)
+            .Merge(Observable.Defer(() => Observable.Return(_proxySettingsService.CurrentProxySettings)).Where(p => p != null))
+            .ObserveOn(RxApp.MainThreadScheduler)
+            .Subscribe(_ => { ReloadProxySettings(); }));
         
         // Any edit to the segment selection or proxy fields is collapsed over 300 ms into one
         // recheck of the saved state.
