@@ -1,10 +1,10 @@
 using System;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
-using System.Security.AccessControl;
 using System.Threading;
 using System.Threading.Tasks;
 using CoordinatorService.Grpc;
+using Google.Protobuf.WellKnownTypes;
 using Grpc.Core;
 using Microsoft.Extensions.Logging;
 
@@ -73,10 +73,10 @@ public class CoordinatorServiceDetector : IAsyncDisposable
                 // Each uptime message triggers a fresh segmented-network status check; its arrival
                 // counts as proof the coordinator is up. The call is disposed when the loop leaves it,
                 // so a failed status request does not leave the stream open.
-                using var uptimeCall = _uptimeServiceClient.StreamUptime(new Google.Protobuf.WellKnownTypes.Empty(), null, null, cancellationToken);
+                using var uptimeCall = _uptimeServiceClient.StreamUptime(new Empty(), cancellationToken: cancellationToken);
                 await foreach (var _ in uptimeCall.ResponseStream.ReadAllAsync(cancellationToken).ConfigureAwait(true))
                 {
-                    var status = await _segmentedNetworkServiceClient.GetSegmentedNetworkStatusAsync(new Google.Protobuf.WellKnownTypes.Empty(), null, null, cancellationToken).ConfigureAwait(true);
+                    var status = await _segmentedNetworkServiceClient.GetSegmentedNetworkStatusAsync(new Empty(), cancellationToken: cancellationToken).ConfigureAwait(true);
                     _detectedSubject.OnNext(true);
 
                     // Sensors may be activated on a network that is not segmented, or only while

@@ -34,28 +34,28 @@ public static class DraftingApiClientExtensions
             switch (config.ExportType)
             {
                 case "DummyExport":
-                    dto.Configuration = (IExportConfiguration)result["configuration"]!.ToObject<DummyExportConfiguration>()!;
+                    dto.Configuration = result["configuration"]!.ToObject<DummyExportConfiguration>()!;
                     break;
                 case "ProtrackG1Export":
-                    dto.Configuration = (IExportConfiguration)result["configuration"]!.ToObject<ProtrackG1ExportConfiguration>()!;
+                    dto.Configuration = result["configuration"]!.ToObject<ProtrackG1ExportConfiguration>()!;
                     break;
                 case "ProtrackG2Export":
-                    dto.Configuration = (IExportConfiguration)result["configuration"]!.ToObject<ProtrackG2ExportConfiguration>()!;
+                    dto.Configuration = result["configuration"]!.ToObject<ProtrackG2ExportConfiguration>()!;
                     break;
                 case "ProtrackG3Export":
-                    dto.Configuration = (IExportConfiguration)result["configuration"]!.ToObject<ProtrackG3ExportConfiguration>()!;
+                    dto.Configuration = result["configuration"]!.ToObject<ProtrackG3ExportConfiguration>()!;
                     break;
                 case "EvvazoGateExport":
-                    dto.Configuration = (IExportConfiguration)result["configuration"]!.ToObject<EvvazoGateExportConfiguration>()!;
+                    dto.Configuration = result["configuration"]!.ToObject<EvvazoGateExportConfiguration>()!;
                     break;
                 case "DeLavalDSGExport":
-                    dto.Configuration = (IExportConfiguration)result["configuration"]!.ToObject<DeLavalDSGExportConfiguration>()!;
+                    dto.Configuration = result["configuration"]!.ToObject<DeLavalDSGExportConfiguration>()!;
                     break;
                 case "ODonnelExport":
-                    dto.Configuration = (IExportConfiguration)result["configuration"]!.ToObject<ODonnelExportConfiguration>()!;
+                    dto.Configuration = result["configuration"]!.ToObject<ODonnelExportConfiguration>()!;
                     break;
                 case "MistroExport":
-                    dto.Configuration = (IExportConfiguration)result["configuration"]!.ToObject<MistroExportConfiguration>()!;
+                    dto.Configuration = result["configuration"]!.ToObject<MistroExportConfiguration>()!;
                     break;
                 // Unknown export types keep the basic configuration, so they still appear in the
                 // list instead of failing the whole load.

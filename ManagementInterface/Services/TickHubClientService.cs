@@ -58,7 +58,7 @@ namespace ManagementInterface.Services
                     await StartCommand.Execute();
             };
 
-            var tickReceivedSubject = new System.Reactive.Subjects.Subject<Tick>();
+            var tickReceivedSubject = new Subject<Tick>();
             TickReceived = tickReceivedSubject.AsObservable();
 
             // Both handlers for "Tick" receive every message, so logging stays separate from

@@ -44,6 +44,6 @@ public static class ConditionalBlurEffect
         element.ClearValue(UIElement.EffectProperty);
         // A null new value counts as false, so the element is left without an effect.
         if ((bool?)e.NewValue ?? false)
-            (element).Effect = new BlurEffect() { Radius = 5, KernelType = KernelType.Gaussian };
+            element.Effect = new BlurEffect() { Radius = 5, KernelType = KernelType.Gaussian };
     }
 }

@@ -41,17 +41,17 @@ namespace ManagementInterface.Utils
         {
             InlineCollection? target = null;
 
-            if (d is TextBlock)
+            if (d is TextBlock textBlock)
             {
                 // Text is cleared so the inlines built below are not mixed with an earlier Text
                 // value.
                 d.ClearValue(TextBlock.TextProperty);
-                target = (d as TextBlock)!.Inlines;
+                target = textBlock.Inlines;
             }
 
-            if (d is Span)
+            if (d is Span span)
             {
-                target = (d as Span)!.Inlines;
+                target = span.Inlines;
             }
 
             // Any other element type gets the value stored but nothing rendered.
