@@ -1,5 +1,3 @@
-using CoreService.Abstractions;
-using BradaRio.Shared.Modules.Services;
 using ManagementInterface.Services;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -20,7 +18,6 @@ namespace ManagementInterface.ViewModels
     {
         private readonly ILogger<MainViewModel> _logger;
         private readonly IServiceProvider _provider;
-        private readonly IInstalledModulesProvider _installedModulesProvider;
 
         public RoutingState Router { get; }
 
@@ -89,7 +86,6 @@ namespace ManagementInterface.ViewModels
                 // a login, RegisterVisible has already turned false.
                 d(authenticationService.UserIsLoggedIn
                     .ObserveOn(RxApp.MainThreadScheduler)
-                    .Select(b => b)
                     .DistinctUntilChanged()
                     .Subscribe(UserLoggedIn));
             });
