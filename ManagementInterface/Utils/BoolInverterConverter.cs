@@ -7,14 +7,14 @@ namespace ManagementInterface.Utils
     /// Shared through the static Instance, so XAML can reference one converter without declaring a
     /// resource.
     /// </summary>
-    public class BoolInterverConverter : IValueConverter
+    public class BoolInverterConverter : IValueConverter
     {
-        static BoolInterverConverter()
+        static BoolInverterConverter()
         {
-            Instance = new BoolInterverConverter();
+            Instance = new BoolInverterConverter();
         }
 
-        public static BoolInterverConverter Instance { get; }
+        public static BoolInverterConverter Instance { get; }
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
