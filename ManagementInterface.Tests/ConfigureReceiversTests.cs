@@ -30,7 +30,7 @@ namespace ManagementInterface.Tests
 
             await vm.ConfigureCoordinatorCommand.Execute(new ReceiverInfo { ComPort = "COM9", IeeeAddress = 42 });
             Assert.True(vm.ConfigurationHasErrored);
-            Assert.Equal(42UL, vm.ErroredReceivedIeeeAddress);
+            Assert.Equal(42UL, vm.ErroredReceiverIeeeAddress);
 
             await vm.ConfigureCoordinatorCommand.Execute(vm.Receivers[0]);
             Assert.False(vm.ConfigurationHasErrored);
@@ -66,7 +66,7 @@ namespace ManagementInterface.Tests
 
             await vm.ConfigureRouterCommand.Execute(coordinator);
             Assert.True(vm.ConfigurationHasErrored);
-            Assert.Equal(coordinator.IeeeAddress, vm.ErroredReceivedIeeeAddress);
+            Assert.Equal(coordinator.IeeeAddress, vm.ErroredReceiverIeeeAddress);
             Assert.Equal(new[] { false, true }, vm.Receivers.Select(r => r.IsRouter));
 
             await backEnd.DisposeAsync();

@@ -59,7 +59,7 @@ namespace ManagementInterface.ViewModels
         public ReactiveCommand<ReceiverInfo, Unit> ConfigureCoordinatorCommand { get; }
 
         [Reactive]
-        public ulong ErroredReceivedIeeeAddress { get; set; }
+        public ulong ErroredReceiverIeeeAddress { get; set; }
 
         public IScreen HostScreen { get; }
 
@@ -83,7 +83,7 @@ namespace ManagementInterface.ViewModels
             ConfigurationHasErrored = !response.Success;
             // The address is recorded even on success, so it only identifies the failing receiver
             // while ConfigurationHasErrored is true.
-            ErroredReceivedIeeeAddress = receiver.IeeeAddress;
+            ErroredReceiverIeeeAddress = receiver.IeeeAddress;
 
             // Reloads after every attempt, successful or not, because configuring a coordinator
             // may change what the receiver service reports.

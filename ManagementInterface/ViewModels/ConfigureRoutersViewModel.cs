@@ -56,7 +56,7 @@ public class ConfigureRoutersViewModel : ReactiveObject, IConfigureRoutersViewMo
     public ReactiveCommand<ReceiverInfo, Unit> ConfigureRouterCommand { get; }
 
     [Reactive]
-    public ulong ErroredReceivedIeeeAddress { get; set; }
+    public ulong ErroredReceiverIeeeAddress { get; set; }
 
     public IScreen HostScreen { get; }
 
@@ -75,7 +75,7 @@ public class ConfigureRoutersViewModel : ReactiveObject, IConfigureRoutersViewMo
         ConfigurationHasErrored = !response.Success;
         // This records the address even when the call succeeded, so it names the failing device
         // only while ConfigurationHasErrored is true.
-        ErroredReceivedIeeeAddress = receiver.IeeeAddress;
+        ErroredReceiverIeeeAddress = receiver.IeeeAddress;
         // ConfigureAwait(true) resumes on the captured context, so the reload's changes to the
         // bound Receivers collection stay on the UI thread.
         await DoReloadDevices().ConfigureAwait(true);

@@ -14,7 +14,7 @@ namespace ManagementInterface.ViewModels
 		/// <summary>
 		/// Meaningful together with ConfigurationHasErrored.
 		/// </summary>
-		ulong ErroredReceivedIeeeAddress { get; }
+		ulong ErroredReceiverIeeeAddress { get; }
 
 		ObservableCollection<ReceiverInfo> Receivers { get; }
 

@@ -52,6 +52,6 @@ namespace ManagementInterface.ViewModels.DesignTime
     /// </summary>
     public bool AnyCommandExecuting { get; } = true;
     public bool ConfigurationHasErrored { get; } = true;
-    public ulong ErroredReceivedIeeeAddress { get; }
+    public ulong ErroredReceiverIeeeAddress { get; }
   }
 }

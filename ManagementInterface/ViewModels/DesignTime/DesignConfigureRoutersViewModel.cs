@@ -54,6 +54,6 @@ namespace ManagementInterface.ViewModels.DesignTime
         /// <summary>
         /// Left at 0, so no receiver is marked as the one that failed.
         /// </summary>
-        public ulong ErroredReceivedIeeeAddress { get; }
+        public ulong ErroredReceiverIeeeAddress { get; }
     }
 }
