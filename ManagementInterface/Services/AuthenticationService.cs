@@ -30,11 +30,11 @@ namespace ManagementInterface.Services
 
         public AuthenticationService(
             ILogger<AuthenticationService> logger,
-            IAuthApiClient authApiClientFactory,
+            IAuthApiClient authApiClient,
             IAuthHubClientService authHubClientService)
         {
             _logger = logger;
-            _authApiClient = authApiClientFactory;
+            _authApiClient = authApiClient;
             _authHubClientService = authHubClientService;
 
             // Each subject replays its latest value, so late subscribers see the current status at
